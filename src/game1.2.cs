@@ -88,13 +88,13 @@ namespace Boom_Chick_Chick
 			if (Game_Over &&
 				Grenade_Delay == 0)
 			{
-				spriteBatch.Draw(image_box, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, (byte)MathHelper.Lerp(128, 0, GO_Timer / GO_Timer_Max)));
+				spriteBatch.Draw(image_box, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, (int)MathHelper.Lerp(128, 0, GO_Timer / GO_Timer_Max)));
 				spriteBatch.Draw(image_game_over, new Vector2(640 - image_game_over.Width / 2, 360 - image_game_over.Height / 2),
-					new Color(255, 255, 255, (byte)MathHelper.Lerp(255, 0, GO_Timer / GO_Timer_Max)));
+					new Color(255, 255, 255, (int)MathHelper.Lerp(255, 0, GO_Timer / GO_Timer_Max)));
 
 				if (Orb_Escaped)
 					spriteBatch.DrawString(Font_Large, "YOU FAILED TO PROTECT THE POWER ORB", new Vector2(640, 360 + image_game_over.Height / 2),
-						new Color(255, 255, 0, (byte)MathHelper.Lerp(255, 0, GO_Timer / GO_Timer_Max)), 0.0f,
+						new Color(255, 255, 0, (int)MathHelper.Lerp(255, 0, GO_Timer / GO_Timer_Max)), 0.0f,
 						new Vector2(Font_Large.MeasureString("YOU FAILED TO PROTECT THE POWER ORB").X / 2, 0.0f), 0.5f, SpriteEffects.None, 0);
 			}
 
@@ -121,10 +121,10 @@ namespace Boom_Chick_Chick
 								Color.White, 0.0f, new Vector2(Font_Large.MeasureString("CHAINSAW").X / 2, 0.0f), 0.4f, SpriteEffects.None, 0);
 						else
 						{
-							if (Player[a].Gun == gun_type.Shotgun)
+							if (Player[a].Gun == (int)gun.shotgun)
 								spriteBatch.DrawString(Font_Large, "SHOTGUN", new Vector2((float)(256 + (a * 256)), (float)(138 + Adjust + MathHelper.Lerp(0, 22, (Player[a].Special_Y + 75.0f) / 185.0f))),
 									Color.White, 0.0f, new Vector2(Font_Large.MeasureString("SHOTGUN").X / 2, 0.0f), 0.4f, SpriteEffects.None, 0);
-							else if (Player[a].Gun == gun_type.Machine)
+							else if (Player[a].Gun == (int)gun.machine)
 								spriteBatch.DrawString(Font_Large, "MACHINE GUN", new Vector2((float)(256 + (a * 256)), (float)(138 + Adjust + MathHelper.Lerp(0, 22, (Player[a].Special_Y + 75.0f) / 185.0f))),
 									Color.White, 0.0f, new Vector2(Font_Large.MeasureString("MACHINE GUN").X / 2, 0.0f), 0.4f, SpriteEffects.None, 0);
 							else
@@ -136,17 +136,17 @@ namespace Boom_Chick_Chick
 						{
 							if (Player[a].Chainsaw_Active || Player[a].Health_Counter > 0)
 								spriteBatch.Draw(image_powerup_x, new Vector2(256 + (a * 256) - 61.5f + (b * 30.75f), 125 + Adjust),
-									default(Rectangle), Color.Lerp(Color.White, Color.TransparentWhite, (Player[a].Special_Y + 75) / 185.0f), 0,
+									default(Rectangle), Color.Lerp(Color.White, new Color(255, 255, 255, 0), (Player[a].Special_Y + 75) / 185.0f), 0,
 									new Vector2(image_powerup_x.Width / 2, image_powerup_x.Height / 2), 0.7f, SpriteEffects.None, 0);
 							else
 							{
 								if (Player[a].Powerups > b)
 									spriteBatch.Draw(image_powerup, new Vector2(256 + (a * 256) - 61.5f + (b * 30.75f), 125 + Adjust),
-									default(Rectangle), Color.Lerp(Color.White, Color.TransparentWhite, (Player[a].Special_Y + 75) / 185.0f), 0,
+									default(Rectangle), Color.Lerp(Color.White, new Color(255, 255, 255, 0), (Player[a].Special_Y + 75) / 185.0f), 0,
 									new Vector2(image_powerup.Width / 2, image_powerup.Height / 2), 0.7f, SpriteEffects.None, 0);
 								else
 									spriteBatch.Draw(image_powerup, new Vector2(256 + (a * 256) - 61.5f + (b * 30.75f), 125 + Adjust),
-									default(Rectangle), Color.Lerp(Color.Black, Color.TransparentBlack, (Player[a].Special_Y + 75) / 185.0f), 0,
+									default(Rectangle), Color.Lerp(Color.Black, Color.Transparent, (Player[a].Special_Y + 75) / 185.0f), 0,
 									new Vector2(image_powerup.Width / 2, image_powerup.Height / 2), 0.7f, SpriteEffects.None, 0);
 							}
 						}

@@ -80,7 +80,7 @@ namespace Boom_Chick_Chick
                         {
                             w = MyMath.GetRandomInteger(0, Zombie[Player[p].Target[b]].Image.Width - image_wound.Width - 10);
                             x = MyMath.GetRandomInteger(0, Zombie[Player[p].Target[b]].Image.Height - image_wound.Height - 10);
-                            for (y = 0; y < 30; y++) Zombie[Player[p].Target[b]].Image.SetData<Color>(0, new Rectangle(MyMath.GetRandomInteger(w, w + 10), MyMath.GetRandomInteger(x, x + 10), image_wound.Width, image_wound.Height), woundColors, 0, woundColors.Length, SetDataOptions.None);
+                            for (y = 0; y < 30; y++) Zombie[Player[p].Target[b]].Image.SetData<Color>(0, new Rectangle(MyMath.GetRandomInteger(w, w + 10), MyMath.GetRandomInteger(x, x + 10), image_wound.Width, image_wound.Height), woundColors, 0, woundColors.Length);
                         }
                     }
                 }
@@ -106,7 +106,7 @@ namespace Boom_Chick_Chick
                     {
                         w = MyMath.GetRandomInteger(0, Zombie[Player[p].Target[b]].Image.Width - image_wound.Width - 10);
                         x = MyMath.GetRandomInteger(0, Zombie[Player[p].Target[b]].Image.Height - image_wound.Height - 10);
-                        for (y = 0; y < 30; y++) Zombie[Player[p].Target[b]].Image.SetData<Color>(0, new Rectangle(MyMath.GetRandomInteger(w, w + 10), MyMath.GetRandomInteger(x, x + 10), image_wound.Width, image_wound.Height), woundColors, 0, woundColors.Length, SetDataOptions.None);
+                        for (y = 0; y < 30; y++) Zombie[Player[p].Target[b]].Image.SetData<Color>(0, new Rectangle(MyMath.GetRandomInteger(w, w + 10), MyMath.GetRandomInteger(x, x + 10), image_wound.Width, image_wound.Height), woundColors, 0, woundColors.Length);
                     }
                 }
 
@@ -210,7 +210,7 @@ namespace Boom_Chick_Chick
         }
         private void Flash_Draw()
         {
-            for (int d = 0; d < Flash.Count; d++) spriteBatch.Draw(image_flash, Flash[d].Position, null, new Color(255, 255, 255, (byte)MathHelper.Lerp(0, 255, Flash[d].Life / 30f)), Flash[d].Rotation, new Vector2(image_flash.Width / 2, image_flash.Height / 2), 1f, SpriteEffects.None, 0f);
+            for (int d = 0; d < Flash.Count; d++) spriteBatch.Draw(image_flash, Flash[d].Position, null, new Color(255, 255, 255, (int)MathHelper.Lerp(0, 255, Flash[d].Life / 30f)), Flash[d].Rotation, new Vector2(image_flash.Width / 2, image_flash.Height / 2), 1f, SpriteEffects.None, 0f);
         }
         private void Boom_Create(Vector2 position)
         {
@@ -355,7 +355,7 @@ namespace Boom_Chick_Chick
         }
         private void Fadeout_Draw()
         {
-            for (int c = 0; c < Fadeout.Count; c++) spriteBatch.Draw(Fadeout[c].Image, Fadeout[c].Position, null, Color.Lerp(Color.White, Color.TransparentWhite, Fadeout[c].Counter / Fadeout[c].Counter_Max), MathHelper.ToRadians(Fadeout[c].Rotation), new Vector2(Fadeout[c].Image.Width / 2, Fadeout[c].Image.Height / 2), MathHelper.Lerp(1f, 3f, Fadeout[c].Counter / Fadeout[c].Counter_Max), SpriteEffects.None, 0f);
+            for (int c = 0; c < Fadeout.Count; c++) spriteBatch.Draw(Fadeout[c].Image, Fadeout[c].Position, null, Color.Lerp(Color.White, new Color(255, 255, 255, 0), Fadeout[c].Counter / Fadeout[c].Counter_Max), MathHelper.ToRadians(Fadeout[c].Rotation), new Vector2(Fadeout[c].Image.Width / 2, Fadeout[c].Image.Height / 2), MathHelper.Lerp(1f, 3f, Fadeout[c].Counter / Fadeout[c].Counter_Max), SpriteEffects.None, 0f);
         }
         private void Minigame_Init(int player)
         {

@@ -370,20 +370,20 @@ namespace Boom_Chick_Chick
                 if ( Draw_To_Blood_Layer )
                 {
                     Draw_To_Blood_Layer = false;
-                    GraphicsDevice.SetRenderTarget ( 0, bloodTarget );
+                    GraphicsDevice.SetRenderTarget ( bloodTarget );
 
                     if ( !First_Draw )
                     {
                         if ( ReDraw_Ground )
                         {
                             ReDraw_Ground = false;
-                            spriteBatch.Begin ( SpriteBlendMode.None );
+                            spriteBatch.Begin ( SpriteSortMode.Deferred, BlendState.Opaque );
                             spriteBatch.Draw ( image_floor_original, Vector2.Zero, Color.White );
                             spriteBatch.End ( );
                         }
                     }
 
-                    spriteBatch.Begin ( );
+                    spriteBatch.Begin ( SpriteSortMode.Deferred, BlendState.NonPremultiplied );
 
                     if ( First_Draw )
                     {
@@ -399,8 +399,8 @@ namespace Boom_Chick_Chick
 
                     spriteBatch.End ( );
 
-                    GraphicsDevice.SetRenderTarget ( 0, null );
-                    image_floor_blood = bloodTarget.GetTexture ( );
+                    GraphicsDevice.SetRenderTarget ( null );
+                    image_floor_blood = bloodTarget;
 
                     if ( First_Draw )
                     {
@@ -416,7 +416,7 @@ namespace Boom_Chick_Chick
                 }
 
                 GraphicsDevice.Clear ( Color.Black );
-                spriteBatch.Begin ( SpriteBlendMode.None );
+                spriteBatch.Begin ( SpriteSortMode.Deferred, BlendState.Opaque );
                 spriteBatch.Draw ( image_floor_blood, Vector2.Zero + Shake, Color.White );
                 spriteBatch.End ( );
             }
@@ -427,7 +427,7 @@ namespace Boom_Chick_Chick
                 else GraphicsDevice.Clear ( new Color ( 32, 0, 0 ) );
             }
 
-            spriteBatch.Begin ( );
+            spriteBatch.Begin ( SpriteSortMode.Deferred, BlendState.NonPremultiplied );
 
             if ( State == state.Load )
                 spriteBatch.DrawString ( Font, "LOADING", new Vector2 ( 640, 360 ), Text_Color, 0, new Vector2 ( Font.MeasureString ( "LOADING" ).X / 2, Font.MeasureString ( "0" ).Y / 2 ), 0.75f, SpriteEffects.None, 0 );
@@ -454,7 +454,7 @@ namespace Boom_Chick_Chick
             }
 
             FadeScreen ( );
-            if ( Fade > 0 ) spriteBatch.Draw ( image_box, new Rectangle ( 0, 0, 1280, 720 ), new Color ( 0, 0, 0, ( byte ) Fade ) );
+            if ( Fade > 0 ) spriteBatch.Draw ( image_box, new Rectangle ( 0, 0, 1280, 720 ), new Color ( 0, 0, 0, Fade ) );
 
             spriteBatch.End ( );
 

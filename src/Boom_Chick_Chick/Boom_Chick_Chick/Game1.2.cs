@@ -14,6 +14,20 @@ namespace Boom_Chick_Chick
     public partial class Game1 : Microsoft.Xna.Framework.Game
     {
         #region Highscores
+        private void Highscores_Init()
+        {
+            for (int x = 0; x < Score.Length; x++)
+            {
+                string score = Score[x].Score.ToString();
+                Highscores_Display[x] = "00000";
+                Highscores_Display[x] = Highscores_Display[x].Remove(Highscores_Display[x].Length - score.Length, score.Length);
+                Highscores_Display[x] += score;
+
+                //Names wider than the room left of the scores are shrunk
+                Highscores_Scale[x] = Math.Min(0.75f, (540 - 128) / Font_Large.MeasureString(Score[x].Name).X);
+            }
+        }
+
         private void Highscores_Draw()
         {
             //Draw BG

@@ -46,7 +46,7 @@ namespace Boom_Chick_Chick
                     spriteBatch.Draw(image_gun[Player[i].Gun], Position, null, Color.White, Player[i].Rotation, new Vector2(0f, image_gun[Player[i].Gun].Height / 1.5f - Player[i].Recoil_Position), 1f, SpriteEffects.FlipHorizontally, 0f);
                     spriteBatch.Draw(image_man_body, Position, null, Player[i].Colour, Player[i].Rotation, new Vector2(image_man_body.Width / 2, image_man_body.Height / 2), 1f, SpriteEffects.None, 0f);
                     spriteBatch.Draw(image_man_head, Position, null, Color.White, Player[i].Rotation, new Vector2(image_man_head.Width / 2, image_man_head.Height / 2), 1f, SpriteEffects.None, 0f);
-                    spriteBatch.Draw(image_sight[i], new Vector2(256 + i * 256, 175), null, new Color(Player[i].Colour.R, Player[i].Colour.G, Player[i].Colour.B, 128), MathHelper.ToRadians(Rotation), new Vector2(image_sight[i].Width / 2, image_sight[i].Height / 2), 1f, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(image_sight[i], new Vector2(256 + i * 256, 175), null, new Color(Player[i].Colour.R, Player[i].Colour.G, Player[i].Colour.B, (byte)128), MathHelper.ToRadians(Rotation), new Vector2(image_sight[i].Width / 2, image_sight[i].Height / 2), 1f, SpriteEffects.None, 0f);
                 }
                 else
                 {

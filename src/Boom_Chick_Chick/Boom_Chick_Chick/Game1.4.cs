@@ -10,7 +10,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using System.IO;
 
-using NsurvivalLib;
 
 namespace Boom_Chick_Chick
 {
@@ -302,7 +301,7 @@ namespace Boom_Chick_Chick
                             y = (int)MathHelper.Clamp(y, 0, Zombie[n].Dirt.Height - image_wound2.Height);
 
                             for (float m = 0; m < 10; m++)
-                                Zombie[n].Dirt.SetData<Color>(0, new Rectangle(x, y, image_wound2.Width, image_wound2.Height), woundColors2, 0, woundColors2.Length, SetDataOptions.None);
+                                Zombie[n].Dirt.SetData<Color>(0, new Rectangle(x, y, image_wound2.Width, image_wound2.Height), woundColors2, 0, woundColors2.Length);
                         }
                     }
                 }
@@ -568,7 +567,7 @@ namespace Boom_Chick_Chick
                                         int xw = MyMath.GetRandomInteger(0, Zombie[n].Image.Width - image_wound.Width - 10);
                                         int yw = MyMath.GetRandomInteger(0, Zombie[n].Image.Height - image_wound.Height - 10);
                                         for (int m = 0; m < 30; m++)
-                                            Zombie[n].Image.SetData<Color>(0, new Rectangle(MyMath.GetRandomInteger(xw, xw + 10), MyMath.GetRandomInteger(yw, yw + 10), image_wound.Width, image_wound.Height), woundColors, 0, woundColors.Length, SetDataOptions.None);
+                                            Zombie[n].Image.SetData<Color>(0, new Rectangle(MyMath.GetRandomInteger(xw, xw + 10), MyMath.GetRandomInteger(yw, yw + 10), image_wound.Width, image_wound.Height), woundColors, 0, woundColors.Length);
 
                                         if (Saw.Hit_Sound_Counter == 0)
                                         {

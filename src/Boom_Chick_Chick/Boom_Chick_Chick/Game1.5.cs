@@ -32,7 +32,7 @@ namespace Boom_Chick_Chick
                     else
                     {
                         spriteBatch.Draw(Zombie[i].Dirt, Zombie[i].Position + Shake, null,
-                            Color.Lerp(Color.TransparentWhite, Color.White, Zombie[i].Rise_Counter / Zombie[i].Rise_Fade),
+                            Color.Lerp(new Color(255, 255, 255, 0), Color.White, Zombie[i].Rise_Counter / Zombie[i].Rise_Fade),
                             0f, new Vector2(Zombie[i].Dirt.Width / 2, Zombie[i].Dirt.Height / 2),
                             MathHelper.Lerp(1.25f, 1f, Zombie[i].Rise_Counter / Zombie[i].Rise_Counter_Max),
                             SpriteEffects.None, 0);

@@ -20,13 +20,13 @@ namespace Boom_Chick_Chick
             {
                 Font_Large = Content.Load<SpriteFont>("Font_Large");
 
-                image_mirovia_bar = Content.Load<Texture2D>("MIROVIA/mirovia_bar");
-                image_mirovia_back = Content.Load<Texture2D>("MIROVIA/mirovia_back");
-                image_mirovia_arrow = Content.Load<Texture2D>("MIROVIA/mirovia_arrow");
-                image_mirovia_controls = Content.Load<Texture2D>("MIROVIA/mirovia_controls");
+                image_sdg_bar = Content.Load<Texture2D>("MIROVIA/mirovia_bar");
+                image_sdg_back = Content.Load<Texture2D>("MIROVIA/mirovia_back");
+                image_sdg_arrow = Content.Load<Texture2D>("MIROVIA/mirovia_arrow");
+                image_sdg_controls = Content.Load<Texture2D>("MIROVIA/mirovia_controls");
 
-                image_mirovia_coin = Content.Load<Texture2D>("MIROVIA/mirovia_coin");
-                image_mirovia_logo = Content.Load<Texture2D>("MIROVIA/mirovia_logo");
+                image_sdg_coin = Content.Load<Texture2D>("MIROVIA/mirovia_coin");
+                image_sdg_logo = Content.Load<Texture2D>("MIROVIA/mirovia_logo");
                 image_help = Content.Load<Texture2D>("help");
                 image_box = Content.Load<Texture2D>("box");
                 image_control_a = Content.Load<Texture2D>("control_a");
@@ -58,7 +58,7 @@ namespace Boom_Chick_Chick
 
                 image_title_boom = Content.Load<Texture2D>("title_boom");
                 image_title_chick = Content.Load<Texture2D>("title_chick");
-                image_cyroren = Content.Load<Texture2D>("cyroren");
+                image_vector2games = Content.Load<Texture2D>("cyroren");
 
                 image_chainsaw = Content.Load<Texture2D>("chainsaw");
                 image_saw = Content.Load<Texture2D>("saw");
@@ -77,7 +77,7 @@ namespace Boom_Chick_Chick
 
                 image_tombstone = Content.Load<Texture2D>("tombstone");
 
-                image_mirovia_bar = Content.Load<Texture2D>("mirovia_bar");
+                image_sdg_bar = Content.Load<Texture2D>("mirovia_bar");
 
                 image_highscores = Content.Load<Texture2D>("highscores");
 
@@ -137,8 +137,8 @@ namespace Boom_Chick_Chick
                     image_boom[i] = Content.Load<Texture2D>("boom/" + BS);
                 }
 
-                bloodTarget = new RenderTarget2D(GraphicsDevice, 1280, 720, 1,
-                    graphics.PreferredBackBufferFormat, RenderTargetUsage.PreserveContents);
+                bloodTarget = new RenderTarget2D(GraphicsDevice, 1280, 720, false,
+                    graphics.PreferredBackBufferFormat, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
 
                 int size = image_wound.Width * image_wound.Height;
                 woundColors = new Color[size];
@@ -291,12 +291,12 @@ namespace Boom_Chick_Chick
         }
         void Splash_Draw()
         {
-            spriteBatch.Draw(image_mirovia_coin, new Vector2(640, 200), null, Color.White, MathHelper.ToRadians(MIROVIA_Coin), new Vector2(image_mirovia_coin.Width / 2, image_mirovia_coin.Height / 2), 1f, SpriteEffects.None, 0);
-            spriteBatch.Draw(image_mirovia_logo, new Vector2(640, 200), null, Color.White, 0, new Vector2(image_mirovia_logo.Width / 2, image_mirovia_logo.Height / 2), 1f, SpriteEffects.None, 0);
+            spriteBatch.Draw(image_sdg_coin, new Vector2(640, 200), null, Color.White, MathHelper.ToRadians(SDG_Coin), new Vector2(image_sdg_coin.Width / 2, image_sdg_coin.Height / 2), 1f, SpriteEffects.None, 0);
+            spriteBatch.Draw(image_sdg_logo, new Vector2(640, 200), null, Color.White, 0, new Vector2(image_sdg_logo.Width / 2, image_sdg_logo.Height / 2), 1f, SpriteEffects.None, 0);
             spriteBatch.DrawString(Font, "AND", new Vector2(640, 275), Color.White, 0, new Vector2(Font.MeasureString("AND").X / 2, Font.MeasureString("0").Y / 2), 0.75f, SpriteEffects.None, 0);
 
             if (Splash_Stage == 1)
-                spriteBatch.Draw(image_rrlogo, new Vector2(640, 400), null, new Color(255, 255, 255, (byte)MathHelper.Lerp(0, 255, (float)Splash_Counter / 10)), 0, new Vector2(image_rrlogo.Width / 2, image_rrlogo.Height / 2), MathHelper.Lerp(4, 1, (float)Splash_Counter / 10), SpriteEffects.None, 0);
+                spriteBatch.Draw(image_rrlogo, new Vector2(640, 400), null, new Color(255, 255, 255, (int)MathHelper.Lerp(0, 255, (float)Splash_Counter / 10)), 0, new Vector2(image_rrlogo.Width / 2, image_rrlogo.Height / 2), MathHelper.Lerp(4, 1, (float)Splash_Counter / 10), SpriteEffects.None, 0);
             if (Splash_Stage > 1)
             {
                 spriteBatch.Draw(image_rrlogo, new Vector2(640, 400), null, Color.White, 0, new Vector2(image_rrlogo.Width / 2, image_rrlogo.Height / 2), 1f, SpriteEffects.None, 0);

@@ -5,7 +5,7 @@ namespace Boom_Chick_Chick
 {
     enum state
     {
-        Load, Title, Select, Play, Help, Highscores, Credits, Zoom, Splash
+        Load, Title, Select, Play, Help, Highscores, Credits, Zoom, Splash, None
     }
 
     enum gun
