@@ -42,19 +42,19 @@ namespace Boom_Chick_Chick
 				{
 					if (Player[a].Health_Counter > 0)
 						spriteBatch.Draw(image_health, Player[a].Position,
-														default(Rectangle), Color.LightGreen, MathHelper.ToRadians(Player[a].Health_Rotation),
+														null, Color.LightGreen, MathHelper.ToRadians(Player[a].Health_Rotation),
 														new Vector2(image_health.Width / 2, image_health.Height / 2), 1.0f, SpriteEffects.None, 0f);
 					if (Player[a].Mine_Counter > 0)
 						spriteBatch.Draw(image_mine, Player[a].Mine_Position,
-														default(Rectangle), Color.White, MathHelper.ToRadians(MathHelper.Lerp(0, 360, Player[a].Mine_Counter / Player[a].Mine_Counter_Max)),
+														null, Color.White, MathHelper.ToRadians(MathHelper.Lerp(0, 360, Player[a].Mine_Counter / Player[a].Mine_Counter_Max)),
 														new Vector2(image_mine.Width / 2, image_mine.Height / 2), 1.0f, SpriteEffects.None, 0f);
 					if (Player[a].Protection_Counter > 0)
 						spriteBatch.Draw(image_power_protection, Player[a].Position,
-														default(Rectangle), Color.White, MathHelper.ToRadians((float)Rotation),
+														null, Color.White, MathHelper.ToRadians((float)Rotation),
 														new Vector2(image_power_protection.Width / 2, image_power_protection.Height / 2), 1.0f, SpriteEffects.None, 0f);
 					if (Player[a].SpeedRun_Counter > 0)
 						spriteBatch.Draw(image_power_speedrun, Player[a].Position,
-														default(Rectangle), Color.White, MathHelper.ToRadians(360 - (float)Rotation),
+														null, Color.White, MathHelper.ToRadians(360 - (float)Rotation),
 														new Vector2(image_power_speedrun.Width / 2, image_power_speedrun.Height / 2), 1.0f, SpriteEffects.None, 0f);
 				}
 			}
@@ -62,13 +62,13 @@ namespace Boom_Chick_Chick
 			Zombie_Draw();
 
 			spriteBatch.Draw(image_grenade_icon_back, Coin.Position,
-												default(Rectangle), Color.White, MathHelper.ToRadians((float)Rotation),
+												null, Color.White, MathHelper.ToRadians((float)Rotation),
 												new Vector2(image_grenade_icon_back.Width / 2, image_grenade_icon_back.Height / 2), MyMath.Lerp(0.5f, 1.5f), SpriteEffects.None, 0f);
 			spriteBatch.Draw(image_saw, Coin.Position,
-												default(Rectangle), Color.White, MathHelper.ToRadians(Saw.Rotation),
+												null, Color.White, MathHelper.ToRadians(Saw.Rotation),
 												new Vector2(image_saw.Width / 2, image_saw.Height / 2), MathHelper.Lerp(1.0f, 0.0f, Saw.Scale_Counter / Saw.Scale_Counter_Max), SpriteEffects.None, 0f);
 			spriteBatch.Draw(image_coin, Coin.Position,
-												default(Rectangle), Color.White, MathHelper.ToRadians(Coin.Rotation),
+												null, Color.White, MathHelper.ToRadians(Coin.Rotation),
 												new Vector2(image_coin.Width / 2, image_coin.Height / 2), 1.0f, SpriteEffects.None, 0f);
 
 			if (!Warning_Protect)
@@ -136,17 +136,17 @@ namespace Boom_Chick_Chick
 						{
 							if (Player[a].Chainsaw_Active || Player[a].Health_Counter > 0)
 								spriteBatch.Draw(image_powerup_x, new Vector2(256 + (a * 256) - 61.5f + (b * 30.75f), 125 + Adjust),
-									default(Rectangle), Color.Lerp(Color.White, new Color(255, 255, 255, 0), (Player[a].Special_Y + 75) / 185.0f), 0,
+									null, Color.Lerp(Color.White, new Color(255, 255, 255, 0), (Player[a].Special_Y + 75) / 185.0f), 0,
 									new Vector2(image_powerup_x.Width / 2, image_powerup_x.Height / 2), 0.7f, SpriteEffects.None, 0);
 							else
 							{
 								if (Player[a].Powerups > b)
 									spriteBatch.Draw(image_powerup, new Vector2(256 + (a * 256) - 61.5f + (b * 30.75f), 125 + Adjust),
-									default(Rectangle), Color.Lerp(Color.White, new Color(255, 255, 255, 0), (Player[a].Special_Y + 75) / 185.0f), 0,
+									null, Color.Lerp(Color.White, new Color(255, 255, 255, 0), (Player[a].Special_Y + 75) / 185.0f), 0,
 									new Vector2(image_powerup.Width / 2, image_powerup.Height / 2), 0.7f, SpriteEffects.None, 0);
 								else
 									spriteBatch.Draw(image_powerup, new Vector2(256 + (a * 256) - 61.5f + (b * 30.75f), 125 + Adjust),
-									default(Rectangle), Color.Lerp(Color.Black, Color.Transparent, (Player[a].Special_Y + 75) / 185.0f), 0,
+									null, Color.Lerp(Color.Black, Color.Transparent, (Player[a].Special_Y + 75) / 185.0f), 0,
 									new Vector2(image_powerup.Width / 2, image_powerup.Height / 2), 0.7f, SpriteEffects.None, 0);
 							}
 						}
@@ -169,18 +169,18 @@ namespace Boom_Chick_Chick
 						spriteBatch.DrawString(Font, "TRIAL MODE", new Vector2((float)(256 + (a * 256)), (float)(101 + Adjust)), Color.White, 0.0f, new Vector2(Font.MeasureString("TRIAL MODE").X / 2, Font.MeasureString("0").Y / 2), 0.75f, SpriteEffects.None, 0);
 				}
 
-				spriteBatch.Draw(image_specials, new Vector2((float)(256 + (a * 256)), Player[a].Special_Y), default(Rectangle), Color.White, 0, new Vector2(image_specials.Width / 2, 0), 1.0f, SpriteEffects.None, 0);
+				spriteBatch.Draw(image_specials, new Vector2((float)(256 + (a * 256)), Player[a].Special_Y), null, Color.White, 0, new Vector2(image_specials.Width / 2, 0), 1.0f, SpriteEffects.None, 0);
 
 				if (Player[a].Powerups == Player[a].Powerups_Max && !Player[a].Is_Dead)
 				{
 					if (Coin.Position.X < 128 + 150 || Coin.Position.X > (128 + 1024) - 150 ||
 						Coin.Position.Y < 72 + 150 || Coin.Position.Y > (72 + 576) - 150)
-						spriteBatch.Draw(image_glow, new Vector2((float)(256 + (a * 256) - 60), Player[a].Special_Y + 37), default(Rectangle), Color.White, MathHelper.ToRadians(Rotation), new Vector2(image_glow.Width / 2, image_glow.Height / 2), 0.75f, SpriteEffects.None, 0);
+						spriteBatch.Draw(image_glow, new Vector2((float)(256 + (a * 256) - 60), Player[a].Special_Y + 37), null, Color.White, MathHelper.ToRadians(Rotation), new Vector2(image_glow.Width / 2, image_glow.Height / 2), 0.75f, SpriteEffects.None, 0);
 					else if (Player[a].Life <= 50)
-						spriteBatch.Draw(image_glow, new Vector2((float)(256 + (a * 256) + 60), Player[a].Special_Y + 37), default(Rectangle), Color.White, MathHelper.ToRadians(Rotation), new Vector2(image_glow.Width / 2, image_glow.Height / 2), 0.75f, SpriteEffects.None, 0);
+						spriteBatch.Draw(image_glow, new Vector2((float)(256 + (a * 256) + 60), Player[a].Special_Y + 37), null, Color.White, MathHelper.ToRadians(Rotation), new Vector2(image_glow.Width / 2, image_glow.Height / 2), 0.75f, SpriteEffects.None, 0);
 				}
 
-				spriteBatch.Draw(image_specials2, new Vector2((float)(256 + (a * 256)), Player[a].Special_Y), default(Rectangle), Color.White, 0, new Vector2(image_specials2.Width / 2, 0), 1.0f, SpriteEffects.None, 0);
+				spriteBatch.Draw(image_specials2, new Vector2((float)(256 + (a * 256)), Player[a].Special_Y), null, Color.White, 0, new Vector2(image_specials2.Width / 2, 0), 1.0f, SpriteEffects.None, 0);
 			}
 
 			#endregion
@@ -188,6 +188,7 @@ namespace Boom_Chick_Chick
 			if (Warning_Protect)
 				spriteBatch.Draw(image_warning, new Vector2(640 - image_warning.Width / 2, 360 + image_coin.Height / 2 + 5), Color.White);
 
+			Draw_Time();
 			Text_Draw();
 
 			if (Pause)
@@ -205,49 +206,49 @@ namespace Boom_Chick_Chick
 				{
 					spriteBatch.Draw(image_sdg_bar, new Vector2(640,
 						MathHelper.Lerp((float)Help.Y, -image_sdg_bar.Height / 2, (float)Help.Counter / Help.Counter_Max)),
-						default(Rectangle), Color.White, 0.0f, new Vector2(image_sdg_bar.Width / 2, image_sdg_bar.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
+						null, Color.White, 0.0f, new Vector2(image_sdg_bar.Width / 2, image_sdg_bar.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
 					spriteBatch.DrawString(Font, Help.Texta, new Vector2(640,
 						MathHelper.Lerp((float)Help.Y, -image_sdg_bar.Height / 2, (float)Help.Counter / Help.Counter_Max)), Color.White, 0.0f, new Vector2(Font.MeasureString(Help.Texta).X / 2, Font.MeasureString("0").Y / 2), 1.0f, SpriteEffects.None, 0.0f);
 
 					spriteBatch.Draw(image_sdg_bar, new Vector2(640,
-						MathHelper.Lerp(Help.Y + image_sdg_bar.Height, 720 + image_sdg_bar.Height / 2, (float)Help.Counter / Help.Counter_Max)), default(Rectangle), Color.White, 0.0f,
+						MathHelper.Lerp(Help.Y + image_sdg_bar.Height, 720 + image_sdg_bar.Height / 2, (float)Help.Counter / Help.Counter_Max)), null, Color.White, 0.0f,
 						new Vector2(image_sdg_bar.Width / 2, image_sdg_bar.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
 					spriteBatch.DrawString(Font, Help.Textb, new Vector2(640,
 						MathHelper.Lerp(Help.Y + image_sdg_bar.Height, 720 + image_sdg_bar.Height / 2, (float)Help.Counter / Help.Counter_Max)), Color.White, 0.0f, new Vector2(Font.MeasureString(Help.Textb).X / 2, Font.MeasureString("0").Y / 2), 1.0f, SpriteEffects.None, 0.0f);
 
 					if (Help.Counter == 0)
 						spriteBatch.Draw(image_control_b, new Vector2(1152 - image_control_b.Width,
-							Help.Y + image_sdg_bar.Height), default(Rectangle), Color.White, 0.0f, new Vector2(0, image_control_b.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
+							Help.Y + image_sdg_bar.Height), null, Color.White, 0.0f, new Vector2(0, image_control_b.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
 
 					if (Help.Texta == "The Power Orb creates Orbs for you to collect" || Help.Texta == "Your Health is getting low")
 					{
 						if (Powerup[0].End_Position.Y < 360)
-							spriteBatch.Draw(image_help_arrow, new Vector2(Powerup[0].End_Position.X, Powerup[0].End_Position.Y + 25), default(Rectangle), Color.White, 0.0f,
+							spriteBatch.Draw(image_help_arrow, new Vector2(Powerup[0].End_Position.X, Powerup[0].End_Position.Y + 25), null, Color.White, 0.0f,
 								new Vector2(image_help_arrow.Width / 2, (float)(Math.Sin(Help.Move) * 3)), 1.0f, SpriteEffects.None, 0.0f);
 						else
-							spriteBatch.Draw(image_help_arrow, new Vector2(Powerup[0].End_Position.X, Powerup[0].End_Position.Y - 25), default(Rectangle), Color.White, 0.0f,
+							spriteBatch.Draw(image_help_arrow, new Vector2(Powerup[0].End_Position.X, Powerup[0].End_Position.Y - 25), null, Color.White, 0.0f,
 								new Vector2(image_help_arrow.Width / 2, image_help_arrow.Height + (float)(Math.Sin(Help.Move) * 3)), 1.0f, SpriteEffects.FlipVertically, 0.0f);
 					}
 					else if (Help.Texta == "A monster is stealing the Power Orb")
 					{
 						if (Coin.Position.Y < 360)
-							spriteBatch.Draw(image_help_arrow, new Vector2(Coin.Position.X, Coin.Position.Y + 25), default(Rectangle), Color.White, 0.0f,
+							spriteBatch.Draw(image_help_arrow, new Vector2(Coin.Position.X, Coin.Position.Y + 25), null, Color.White, 0.0f,
 								new Vector2(image_help_arrow.Width / 2, (float)(Math.Sin(Help.Move) * 3)), 1.0f, SpriteEffects.None, 0.0f);
 						else
-							spriteBatch.Draw(image_help_arrow, new Vector2(Coin.Position.X, Coin.Position.Y - 25), default(Rectangle), Color.White, 0.0f,
+							spriteBatch.Draw(image_help_arrow, new Vector2(Coin.Position.X, Coin.Position.Y - 25), null, Color.White, 0.0f,
 								new Vector2(image_help_arrow.Width / 2, image_help_arrow.Height + (float)(Math.Sin(Help.Move) * 3)), 1.0f, SpriteEffects.FlipVertically, 0.0f);
 					}
 					else if (Help.Texta == "Press [X] to bring the power orb back to the center")
-						spriteBatch.Draw(image_help_arrow, new Vector2(256 + (Help.Player * 256) - 60, Player[Help.Player].Special_Y + 50), default(Rectangle), Color.White, 0.0f,
+						spriteBatch.Draw(image_help_arrow, new Vector2(256 + (Help.Player * 256) - 60, Player[Help.Player].Special_Y + 50), null, Color.White, 0.0f,
 							new Vector2(image_help_arrow.Width / 2, (float)(Math.Sin(Help.Move) * 3)), 1.0f, SpriteEffects.None, 0.0f);
 					else if (Help.Texta == "Press [A] to Regenertate your health")
-						spriteBatch.Draw(image_help_arrow, new Vector2(256 + (Help.Player * 256) + 60, Player[Help.Player].Special_Y + 50), default(Rectangle), Color.White, 0.0f,
+						spriteBatch.Draw(image_help_arrow, new Vector2(256 + (Help.Player * 256) + 60, Player[Help.Player].Special_Y + 50), null, Color.White, 0.0f,
 							new Vector2(image_help_arrow.Width / 2, (float)(Math.Sin(Help.Move) * 3)), 1.0f, SpriteEffects.None, 0.0f);
 					else if (Help.Texta == "You have collected 5 Orbs and can now use a Special Weapon")
 					{
 						spriteBatch.Draw(image_help_arrow, new Vector2(256 + (Help.Player * 256) + 20, Player[Help.Player].Special_Y + 50),
-							default(Rectangle), Color.White, 0.0f, new Vector2(image_help_arrow.Width / 2, (float)(Math.Sin(Help.Move) * 3)), 1.0f, SpriteEffects.None, 0.0f);
-						spriteBatch.Draw(image_help_arrow, new Vector2(256 + (Help.Player * 256) - 20, Player[Help.Player].Special_Y + 50), default(Rectangle), Color.White, 0.0f,
+							null, Color.White, 0.0f, new Vector2(image_help_arrow.Width / 2, (float)(Math.Sin(Help.Move) * 3)), 1.0f, SpriteEffects.None, 0.0f);
+						spriteBatch.Draw(image_help_arrow, new Vector2(256 + (Help.Player * 256) - 20, Player[Help.Player].Special_Y + 50), null, Color.White, 0.0f,
 							new Vector2(image_help_arrow.Width / 2, (float)(Math.Sin(Help.Move) * 3)), 1.0f, SpriteEffects.None, 0.0f);
 					}
 				}
@@ -291,7 +292,7 @@ namespace Boom_Chick_Chick
 		private void Blood_Draw()
 		{
 			for (int a = 0; a < Blood_Drops.Count; a++)
-				spriteBatch.Draw(image_blood_drop, Blood_Drops[a].Position, default(Rectangle),
+				spriteBatch.Draw(image_blood_drop, Blood_Drops[a].Position, null,
 											   Blood_Drops[a].Colour, Blood_Drops[a].Rotation, new Vector2(image_blood_drop.Width / 2, image_blood_drop.Height / 2),
 											   Blood_Drops[a].Scale, SpriteEffects.None, 0.0f);
 		}
