@@ -42,14 +42,15 @@ namespace PadPlayer
         static readonly string[] Buttons = { "a", "b", "x", "y", "back", "", "start", "", "", "lb", "", "up", "down", "left", "right" };
 
         IntPtr[] pads = new IntPtr[4];
-        string[] lines;
-        int line, frames;
+        TextReader script;
+        string line;
+        int frames;
         string snap;
         Func<bool> until;
 
-        public Script(Game game, string[] lines) : base(game)
+        public Script(Game game, TextReader script) : base(game)
         {
-            this.lines = lines;
+            this.script = script;
             for (int p = 0; p < 4; p++) Plug(p);
         }
 
@@ -60,9 +61,10 @@ namespace PadPlayer
 
         public static void Run(string scriptFile)
         {
+            using (StreamReader script = new StreamReader(scriptFile))
             using (Game1 game = new Game1())
             {
-                game.Components.Add(new Script(game, File.ReadAllLines(scriptFile)));
+                game.Components.Add(new Script(game, script));
                 game.Run();
             }
         }
@@ -94,17 +96,17 @@ namespace PadPlayer
         {
             if (until != null)
             {
-                if (until()) until = null;
+                if (until()) { until = null; frames = 0; }
                 else if (--frames == 0)
                 {
-                    Console.WriteLine("timeout: " + lines[line - 1]);
+                    Console.WriteLine("timeout: " + line);
                     Game.Exit();
                 }
             }
             else if (frames > 0 && --frames == 0)
                 for (int p = 0; p < 4; p++) Release(p);
-            while (frames == 0 && until == null && snap == null && line < lines.Length)
-                Run(lines[line++].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+            while (frames == 0 && until == null && snap == null && (line = script.ReadLine()) != null)
+                Run(line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
         }
 
         public override void Draw(GameTime gameTime)

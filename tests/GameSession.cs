@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using Microsoft.Xna.Framework.GamerServices;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Boom_Chick_Chick.Tests
+{
+    // One run of the game in a process of its own (MonoGame runs one game a process), played
+    // through the controller stand-in from a script that the test writes as it goes, with the
+    // Guide stand-in's prompts answered on standard input.
+    sealed class GameSession : IDisposable
+    {
+        public const string Menu = "until State = Title 600\nwait 15\npress 1 5 start\nuntil DataLoaded = True 120\nuntil SaveGameRequested = 0 200\nwait 5";
+        public const string Select = Menu + "\npress 1 5 a\nuntil State = Select 60\nwait 15";
+        public const string Easy = Select + "\npress 1 5 a\nwait 5\npress 1 5 up\nwait 5\npress 1 5 start\nuntil State = Play 60\nwait 15\npress 1 5 a\nwait 5";
+
+        public readonly string Storage;
+        public string SaveFile { get { return Path.Combine(Storage, "BCC_Save", "BCC_Save.sav"); } }
+        readonly Process game;
+        readonly StreamWriter script;
+        readonly BlockingCollection<string> lines = new BlockingCollection<string>();
+        readonly StringBuilder output = new StringBuilder();
+
+        // The child process: the test's own call may end the trial before the game starts
+        public static void Main(string[] args)
+        {
+            if (args[0] == "full") Guide.IsTrialMode = false;
+            PadPlayer.Script.Run(args[1]);
+        }
+
+        public GameSession(bool full = false, string storage = null)
+        {
+            Storage = storage ?? Directory.CreateTempSubdirectory("bcc").FullName;
+            string fifo = Path.Combine(Directory.CreateTempSubdirectory("bcc-script").FullName, "script");
+            Process.Start("mkfifo", fifo).WaitForExit();
+
+            ProcessStartInfo start = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
+            };
+            start.ArgumentList.Add(typeof(GameSession).Assembly.Location);
+            start.ArgumentList.Add(full ? "full" : "trial");
+            start.ArgumentList.Add(fifo);
+            start.Environment["ALSOFT_DRIVERS"] = "null";
+            start.Environment["XNA_STORAGE_ROOT"] = Storage;
+            game = Process.Start(start);
+            game.OutputDataReceived += (sender, e) => { if (e.Data == null) lines.CompleteAdding(); else lines.Add(e.Data); };
+            game.ErrorDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+            game.BeginOutputReadLine();
+            game.BeginErrorReadLine();
+            script = new StreamWriter(new FileStream(fifo, FileMode.Open, FileAccess.Write)) { AutoFlush = true };
+        }
+
+        // Everything the game wrote so far
+        public string Output { get { lock (output) return output.ToString(); } }
+
+        public void Send(string text)
+        {
+            script.WriteLine(text);
+        }
+
+        // An answer to the Guide's next prompt
+        public void Answer(string text)
+        {
+            game.StandardInput.WriteLine(text);
+        }
+
+        // The game's field, as the stand-in prints it
+        public string Value(string name)
+        {
+            Send("print " + name);
+            string line;
+            while (Next(out line))
+                if (line.StartsWith(name + "=")) return line.Substring(name.Length + 1);
+            throw new Xunit.Sdk.XunitException("no " + name + " in:\n" + Output);
+        }
+
+        public float Number(string name)
+        {
+            return float.Parse(Value(name), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        // Waits for a line of the game's output that holds text
+        public bool Saw(string text)
+        {
+            string line;
+            while (Next(out line))
+                if (line.Contains(text)) return true;
+            return false;
+        }
+
+        // True if the game ends on its own
+        public bool Ends()
+        {
+            return game.WaitForExit(30000);
+        }
+
+        bool Next(out string line)
+        {
+            if (!lines.TryTake(out line, 120000)) return false;
+            lock (output) output.AppendLine(line);
+            return true;
+        }
+
+        public void Dispose()
+        {
+            try { Send("quit"); } catch (IOException) { }
+            if (!game.WaitForExit(30000)) game.Kill();
+        }
+    }
+}
