@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
@@ -15,9 +16,9 @@ namespace Boom_Chick_Chick.Tests
     // Guide stand-in's prompts answered on standard input.
     sealed class GameSession : IDisposable
     {
-        public const string Menu = "until State = Title 600\nwait 15\npress 1 5 start\nuntil DataLoaded = True 120\nuntil SaveGameRequested = 0 200\nwait 5";
-        public const string Select = Menu + "\npress 1 5 a\nuntil State = Select 60\nwait 15";
-        public const string Easy = Select + "\npress 1 5 a\nwait 5\npress 1 5 up\nwait 5\npress 1 5 start\nuntil State = Play 60\nwait 15\npress 1 5 a\nwait 5";
+        public const string Menu = "until State = Title 600\nuntil Fade = 0 100\npress 1 5 start\nuntil DataLoaded = True 120\nuntil SaveGameRequested = 0 200\nwait 5";
+        public const string Select = Menu + "\npress 1 5 a\nuntil State = Select 60\nuntil Fade = 0 100";
+        public const string Easy = Select + "\npress 1 5 a\nwait 5\npress 1 5 up\nwait 5\npress 1 5 start\nuntil State = Play 60\nuntil Fade = 0 100\npress 1 5 a\nwait 5";
 
         public readonly string Storage;
         public string SaveFile { get { return Path.Combine(Storage, "BCC_Save", "BCC_Save.sav"); } }
@@ -85,6 +86,47 @@ namespace Boom_Chick_Chick.Tests
             return float.Parse(Value(name), System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        // Plays on, closing the tutorial bars with B, until done
+        public void PlayUntil(Func<bool> done)
+        {
+            for (int i = 0; !done(); i++)
+            {
+                Assert.True(i < 600, "not reached:\n" + Output);
+                if (Value("Help.Active") == "True")
+                {
+                    string player = Value("Help.Player");
+                    Send("until Help.Counter = 0 60\npress " + (player == "4" ? "1" : (int.Parse(player) + 1).ToString()) + " 5 b\nwait 5");
+                }
+                else Send("wait 20");
+            }
+        }
+
+        // Sends a line of script once no tutorial bar is up
+        public void Press(string text)
+        {
+            PlayUntil(() => Value("Help.Active") == "False");
+            Send(text);
+        }
+
+        // Plays on with the sniper rifle, which cannot hit the zombies that come close, until
+        // player 1 is fatally wounded and the grenade minigame starts
+        public void FatalWound()
+        {
+            while (Value("Player[0].Gun") != "2")
+                Press("press 1 5 lt\nwait 5");
+            PlayUntil(() => Value("Minigame.Active") == "True");
+            Send("until Minigame.Y = 360 200");
+        }
+
+        public void WriteSave(params string[] rows)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(SaveFile));
+            File.WriteAllText(SaveFile, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<SaveGameData>\n  <Score>\n" +
+                string.Concat(rows.Select(row => row.Split(',')).Select(row =>
+                    "    <score><Score>" + row[1] + "</Score><Name>" + row[0] + "</Name><Difficulty>" + row[2] + "</Difficulty></score>\n")) +
+                "  </Score>\n</SaveGameData>\n");
+        }
+
         // Waits for a line of the game's output that holds text
         public bool Saw(string text)
         {
@@ -109,7 +151,7 @@ namespace Boom_Chick_Chick.Tests
 
         public void Dispose()
         {
-            try { Send("quit"); } catch (IOException) { }
+            try { Send("quit"); script.Dispose(); } catch (IOException) { }
             if (!game.WaitForExit(30000)) game.Kill();
         }
     }

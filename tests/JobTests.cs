@@ -16,11 +16,141 @@ namespace Boom_Chick_Chick.Tests
                 Assert.Equal("Load", game.Value("State"));
                 game.Send("until Splash_Stage = 2 300");
                 Assert.Equal("Splash", game.Value("State"));
-                game.Send("until State = Title 300\nwait 15");
+                game.Send("until State = Title 300\nuntil Fade = 0 100");
                 Assert.Equal("True", game.Value("Press_Start"));
                 game.Send("press 1 10 back\nwait 30\nprint State");
                 Assert.True(game.Ends());
                 Assert.False(game.Saw("State="));
+            }
+        }
+
+        [Fact]
+        public void PressStart_MakesTheSaveFile_OpensTheMenu_AndBackIsNewProfile()
+        {
+            using (GameSession game = new GameSession())
+            {
+                game.Send(GameSession.Menu);
+                Assert.Equal("False", game.Value("Press_Start"));
+                Assert.Equal("True", game.Value("DataLoaded"));
+                Assert.Equal(10, Regex.Matches(File.ReadAllText(game.SaveFile), @"<Name>\.\.\.\.\.\.\.\.</Name>").Count);
+                game.Send("press 1 5 back\nwait 5");
+                Assert.Equal("True", game.Value("Press_Start"));
+            }
+        }
+
+        [Fact]
+        public void MainMenu_WrapsOverSevenItems_OpensHowToPlayAndCredits_AndTogglesMusic()
+        {
+            using (GameSession game = new GameSession())
+            {
+                game.Send(GameSession.Menu + "\npress 1 5 up\nwait 5");
+                Assert.Equal("6", game.Value("Menu_Selection"));
+                game.Send("press 1 5 ly=-1\nwait 5");
+                Assert.Equal("0", game.Value("Menu_Selection"));
+                game.Send("press 1 5 down\nwait 5\npress 1 5 a\nuntil State = Help 60\nuntil Fade = 0 100");
+                Assert.Equal("Help", game.Value("State"));
+                game.Send("press 1 5 back\nuntil State = Title 60\nuntil Fade = 0 100\npress 1 5 down\nwait 5\npress 1 5 down\nwait 5\npress 1 5 down\nwait 5\npress 1 5 a\nwait 5");
+                Assert.Equal("False", game.Value("Music_Is_On"));
+                game.Send("press 1 5 a\nwait 5");
+                Assert.Equal("True", game.Value("Music_Is_On"));
+                game.Send("press 1 5 down\nwait 5\npress 1 5 a\nuntil State = Credits 60\nuntil Fade = 0 100");
+                Assert.Equal("Credits", game.Value("State"));
+                game.Send("press 1 5 back\nuntil State = Title 60\nuntil Fade = 0 100");
+                Assert.Equal("Title", game.Value("State"));
+            }
+        }
+
+        [Fact]
+        public void Highscores_ShowsTheSavedRows()
+        {
+            using (GameSession game = new GameSession())
+            {
+                game.WriteSave(Enumerable.Range(0, 10).Select(i => "Row" + i + "," + (900 - i * 100) + ",HARD").ToArray());
+                game.Send(GameSession.Menu + "\npress 1 5 down\nwait 5\npress 1 5 down\nwait 5\npress 1 5 a\nuntil State = Highscores 60\nuntil Fade = 0 100");
+                Assert.Equal("Row0", game.Value("Score[0].Name"));
+                Assert.Equal("00900", game.Value("Highscores_Display[0]"));
+                Assert.Equal("00000", game.Value("Highscores_Display[9]"));
+                Assert.Equal("HARD", game.Value("Score[9].Difficulty"));
+                game.Send("press 1 5 back\nuntil State = Title 60\nuntil Fade = 0 100");
+                Assert.Equal("Title", game.Value("State"));
+            }
+        }
+
+        [Fact]
+        public void LanternArcade_ScrollsWithWrap_AndZooms()
+        {
+            using (GameSession game = new GameSession())
+            {
+                game.Send(GameSession.Menu + "\npress 1 5 up\nwait 5\npress 1 5 up\nwait 5\npress 1 5 a\nuntil State = Zoom 60\nuntil Fade = 0 100");
+                Assert.Equal("10", game.Value("SDG.Image"));
+                game.Send("press 1 5 right\nwait 20");
+                Assert.Equal("11", game.Value("SDG.Image"));
+                // the stick moves twice as fast: ten covers on, past the last
+                game.Send("press 1 48 lx=1\nwait 20");
+                Assert.Equal("0", game.Value("SDG.Image"));
+                game.Send("press 1 3 lx=-1\nwait 20");
+                Assert.Equal("20", game.Value("SDG.Image"));
+                game.Send("press 1 5 a\nwait 25");
+                Assert.Equal("True", game.Value("SDG.Is_Zoomed"));
+                game.Send("press 1 5 a\nwait 25");
+                Assert.Equal("False", game.Value("SDG.Is_Zoomed"));
+                game.Send("press 1 5 a\nwait 25\npress 1 5 b\nwait 25");
+                Assert.Equal("False", game.Value("SDG.Is_Zoomed"));
+                game.Send("press 1 5 back\nuntil State = Title 60\nuntil Fade = 0 100");
+                Assert.Equal("Title", game.Value("State"));
+            }
+        }
+
+        [Fact]
+        public void UnlockFullGame_ShowsTheMessage_AndTheGameStaysTheTrial()
+        {
+            using (GameSession game = new GameSession())
+            {
+                game.Send(GameSession.Menu + "\npress 1 5 up\nwait 5\npress 1 5 a\nwait 10");
+                Assert.True(game.Saw("[MESSAGE FOR PLAYER 1]"));
+                game.Answer("1");
+                game.Send("wait 10\npress 1 5 down\nwait 5\npress 1 5 up\nwait 5");
+                Assert.Equal("6", game.Value("Menu_Selection"));
+            }
+        }
+
+        [Fact]
+        public void PlayerSelect_JoinsLeavesPicksTheDifficulty_AndStarts()
+        {
+            using (GameSession game = new GameSession())
+            {
+                game.Send(GameSession.Select + "\npress 1 5 a\nwait 5\npress 2 5 a\nwait 5");
+                Assert.Equal("2", game.Value("Players_Ready"));
+                game.Send("press 2 5 b\nwait 5");
+                Assert.Equal("1", game.Value("Players_Ready"));
+                Assert.Equal("1", game.Value("Stream.Difficulty"));
+                game.Send("press 1 5 up\nwait 5\npress 1 5 up\nwait 5");
+                Assert.Equal("3", game.Value("Stream.Difficulty"));
+                game.Send("press 1 5 ly=-1\nwait 5");
+                Assert.Equal("0", game.Value("Stream.Difficulty"));
+                game.Send("press 1 5 start\nuntil State = Play 60");
+                Assert.Equal("Play", game.Value("State"));
+            }
+        }
+
+        [Fact]
+        public void Play_MovesSwitchesWeaponsAndScores()
+        {
+            using (GameSession game = new GameSession())
+            {
+                game.Send(GameSession.Easy);
+                Assert.Equal("False", game.Value("Warning_Protect"));
+                game.PlayUntil(() => game.Value("Help.Show_Powerup") == "True" && game.Value("Help.Active") == "False");
+                float x = game.Number("Player[0].Position.X");
+                game.Press("press 1 20 lx=1");
+                Assert.True(game.Number("Player[0].Position.X") > x);
+                for (int gun = 1; gun <= 3; gun++)
+                {
+                    game.Press("press 1 5 lt\nwait 5");
+                    Assert.Equal((gun % 3).ToString(), game.Value("Player[0].Gun"));
+                }
+                game.PlayUntil(() => game.Number("Player[0].Score") > 0);
+                Assert.NotEqual("00000", game.Value("Player[0].Score_Display"));
             }
         }
     }
