@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -33,7 +34,7 @@ namespace Boom_Chick_Chick.Tests
                 Assert.Equal("False", game.Value("Press_Start"));
                 Assert.Equal("True", game.Value("DataLoaded"));
                 Assert.Equal(10, Regex.Matches(File.ReadAllText(game.SaveFile), @"<Name>\.\.\.\.\.\.\.\.</Name>").Count);
-                game.Send("press 1 5 back\nwait 5");
+                game.Send("press 1 1 back\nwait 5");
                 Assert.Equal("True", game.Value("Press_Start"));
             }
         }
@@ -107,7 +108,7 @@ namespace Boom_Chick_Chick.Tests
             using (GameSession game = new GameSession())
             {
                 game.Send(GameSession.Menu + "\npress 1 5 up\nwait 5\npress 1 5 a\nwait 10");
-                Assert.True(game.Saw("[MESSAGE FOR PLAYER 1]"));
+                Assert.True(game.Saw("[MESSAGE FOR PLAYER 1]"), game.Output);
                 game.Answer("1");
                 game.Send("wait 10\npress 1 5 down\nwait 5\npress 1 5 up\nwait 5");
                 Assert.Equal("6", game.Value("Menu_Selection"));
@@ -151,6 +152,100 @@ namespace Boom_Chick_Chick.Tests
                 }
                 game.PlayUntil(() => game.Number("Player[0].Score") > 0);
                 Assert.NotEqual("00000", game.Value("Player[0].Score_Display"));
+            }
+        }
+
+        [Fact]
+        public void FatalWound_GrenadeInsideTheZone_BlowsUpTheZombiesNearby()
+        {
+            using (GameSession game = new GameSession())
+            {
+                game.Send(GameSession.Easy);
+                game.FatalWound();
+                game.Send("until Minigame.X > 600 200\npress 1 2 a\nwait 2");
+                Assert.Equal("True", game.Value("Player[0].Is_Grenade"));
+                float score = game.Number("Player[0].Score");
+                game.PlayUntil(() => game.Value("Game_Over") == "True");
+                Assert.Equal("True", game.Value("Player[0].Blown_Up"));
+                Assert.True(game.Number("Player[0].Score") > score);
+            }
+        }
+
+        [Fact]
+        public void PauseAndQuit_StartPauses_LeftShoulderTogglesMusic_BackAsksToQuit()
+        {
+            using (GameSession game = new GameSession())
+            {
+                game.Send(GameSession.Easy);
+                game.Press("press 1 5 start\nwait 5");
+                Assert.Equal("True", game.Value("Pause"));
+                game.Send("press 1 5 start\nwait 5");
+                Assert.Equal("False", game.Value("Pause"));
+                game.Press("press 1 5 lb\nwait 5");
+                Assert.Equal("False", game.Value("Music_Is_On"));
+                game.Send("press 1 1 back\nwait 5");
+                Assert.True(game.Saw("QUIT GAME?"), game.Output);
+                game.Answer("1");
+                game.Send("wait 10");
+                Assert.Equal("Play", game.Value("State"));
+                game.Send("press 1 1 back\nwait 5");
+                Assert.True(game.Saw("QUIT GAME?"), game.Output);
+                game.Answer("2");
+                game.Send("until State = Title 300");
+                Assert.Equal("Title", game.Value("State"));
+            }
+        }
+
+        [Fact]
+        public void DropIn_StartOnAnIdlePadJoinsTheFullGame()
+        {
+            using (GameSession game = new GameSession(full: true))
+            {
+                game.Send(GameSession.Easy);
+                game.Press("press 2 5 start\nwait 5");
+                Assert.Equal("True", game.Value("Player[1].Active"));
+            }
+        }
+
+        [Fact]
+        public void GameOver_SavesTheHighscoreUnderTheGamertag_AndTheTableSurvivesARestart()
+        {
+            string storage;
+            using (GameSession game = new GameSession())
+            {
+                game.Send(GameSession.Easy);
+                game.PlayUntil(() => game.Number("Player[0].Score") > 0);
+                game.FatalWound();
+                game.Send("press 1 5 a\nwait 5");
+                game.PlayUntil(() => game.Value("GO_Timer") == "0");
+                game.Send("wait 2\npress 1 5 a\nwait 5");
+                Assert.True(game.Saw("[NEW HIGHSCORE!]"), game.Output);
+                game.Answer("");
+                game.Send("until State = Highscores 300\nuntil SaveGameRequested = 0 300");
+                Assert.Equal(Environment.UserName, game.Value("Score[0].Name"));
+                Assert.Contains("<Name>" + Environment.UserName + "</Name>", File.ReadAllText(game.SaveFile));
+                storage = game.Storage;
+            }
+            using (GameSession game = new GameSession(storage: storage))
+            {
+                game.Send(GameSession.Menu);
+                Assert.Equal(Environment.UserName, game.Value("Score[0].Name"));
+                Assert.Equal("EASY", game.Value("Score[0].Difficulty"));
+            }
+        }
+
+        [Fact]
+        public void UnpluggedController_ShowsTheDisconnectedMessage()
+        {
+            using (GameSession game = new GameSession())
+            {
+                game.Send(GameSession.Easy);
+                game.Send("unplug 1\nwait 5");
+                Assert.True(game.Saw("[CONTROLLER 1 DISCONNECTED]"), game.Output);
+                game.Send("plug 1");
+                game.Answer("1");
+                game.Send("wait 10");
+                Assert.Equal("Play", game.Value("State"));
             }
         }
     }
