@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -115,6 +116,41 @@ namespace Boom_Chick_Chick.Tests
                 game.Send("wait 2\npress 1 5 a\nuntil State = Title 300");
                 Assert.Equal("Title", game.Value("State"));
                 Assert.DoesNotContain("NEW HIGHSCORE", game.Output);
+            }
+        }
+
+        [Fact]
+        public void Specials_WithFiveOrbs_BringTheOrbBackLayAMineRegenerateAndStartTheChainsaw()
+        {
+            using (GameSession game = new GameSession())
+            {
+                game.Send(GameSession.Easy);
+                CollectFiveOrbs(game);
+                game.Press("press 1 5 x\nwait 5");
+                Assert.Equal("True", game.Value("Coin.Is_Centering"));
+                CollectFiveOrbs(game);
+                game.Press("press 1 5 b\nwait 5");
+                Assert.True(game.Number("Player[0].Mine_Counter") > 0);
+                CollectFiveOrbs(game);
+                game.Press("press 1 5 a\nwait 5");
+                Assert.True(game.Number("Player[0].Health_Counter") > 0);
+                CollectFiveOrbs(game);
+                game.Press("press 1 5 y\nwait 5");
+                Assert.Equal("True", game.Value("Player[0].Chainsaw_Active"));
+            }
+        }
+
+        // Walks player 1 to the oldest orb on the field until five are collected
+        static void CollectFiveOrbs(GameSession game)
+        {
+            for (int i = 0; game.Value("Player[0].Powerups") != "5"; i++)
+            {
+                Assert.True(i < 1000, game.Output);
+                game.PlayUntil(() => game.Value("Help.Active") == "False");
+                float x = game.Number("Powerup[0].End_Position.X") - game.Number("Player[0].Position.X");
+                float y = game.Number("Powerup[0].End_Position.Y") - game.Number("Player[0].Position.Y");
+                float length = Math.Max(1, (float)Math.Sqrt(x * x + y * y));
+                game.Send(string.Format(CultureInfo.InvariantCulture, "press 1 {0} lx={1} ly={2}", (int)Math.Min(15, length / 4 + 1), x / length, -y / length));
             }
         }
     }
