@@ -118,6 +118,15 @@ namespace Boom_Chick_Chick.Tests
             Send("until Minigame.Y = 360 200");
         }
 
+        // Misses the grenade, so that player 1 dies, and confirms the game over with A
+        public void GameOver()
+        {
+            FatalWound();
+            Send("press 1 5 a\nwait 5");
+            PlayUntil(() => Value("GO_Timer") == "0");
+            Send("wait 2\npress 1 5 a\nwait 5");
+        }
+
         public void WriteSave(params string[] rows)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(SaveFile));

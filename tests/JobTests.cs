@@ -215,10 +215,7 @@ namespace Boom_Chick_Chick.Tests
             {
                 game.Send(GameSession.Easy);
                 game.PlayUntil(() => game.Number("Player[0].Score") > 0);
-                game.FatalWound();
-                game.Send("press 1 5 a\nwait 5");
-                game.PlayUntil(() => game.Value("GO_Timer") == "0");
-                game.Send("wait 2\npress 1 5 a\nwait 5");
+                game.GameOver();
                 Assert.True(game.Saw("[NEW HIGHSCORE!]"), game.Output);
                 game.Answer("");
                 game.Send("until State = Highscores 300\nuntil SaveGameRequested = 0 300");

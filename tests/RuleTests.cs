@@ -87,10 +87,7 @@ namespace Boom_Chick_Chick.Tests
                 game.WriteSave(new[] { "Top,1000,HARD" }.Concat(Enumerable.Repeat("........,0,........", 9)).ToArray());
                 game.Send(GameSession.Easy);
                 game.PlayUntil(() => game.Number("Player[0].Score") > 0);
-                game.FatalWound();
-                game.Send("press 1 5 a\nwait 5");
-                game.PlayUntil(() => game.Value("GO_Timer") == "0");
-                game.Send("wait 2\npress 1 5 a\nwait 5");
+                game.GameOver();
                 Assert.True(game.Saw("[NEW HIGHSCORE!]"), game.Output);
                 game.Answer("ABCDEFGHIJKLMNOPQRST");
                 game.Send("until State = Highscores 300\nuntil SaveGameRequested = 0 300");
@@ -108,13 +105,10 @@ namespace Boom_Chick_Chick.Tests
             {
                 game.WriteSave(Enumerable.Repeat("Best,99999,DEAR GOD", 10).ToArray());
                 game.Send(GameSession.Easy);
-                game.FatalWound();
-                game.Send("press 1 5 a\nwait 5");
-                Assert.Equal("True", game.Value("Player[0].Is_Dead"));
-                Assert.Equal("True", game.Value("Game_Over"));
-                game.PlayUntil(() => game.Value("GO_Timer") == "0");
-                game.Send("wait 2\npress 1 5 a\nuntil State = Title 300");
+                game.GameOver();
+                game.Send("until State = Title 300");
                 Assert.Equal("Title", game.Value("State"));
+                Assert.Equal("True", game.Value("Player[0].Is_Dead"));
                 Assert.DoesNotContain("NEW HIGHSCORE", game.Output);
             }
         }
