@@ -152,6 +152,13 @@ namespace Boom_Chick_Chick.Tests
                 }
                 game.PlayUntil(() => game.Number("Player[0].Score") > 0);
                 Assert.NotEqual("00000", game.Value("Player[0].Score_Display"));
+
+                // the frame: the power orb at the centre, the survival time under the field
+                string frame = Path.Combine(game.Storage, "play.png");
+                game.Press("snap " + frame);
+                game.Value("State");
+                Assert.True(Snapshot.Count(frame, 624, 344, 32, 32, red => red == 128) > 512);
+                Assert.True(Snapshot.Count(frame, 580, 645, 120, 40, red => red > 200) > 50);
             }
         }
 
