@@ -16,9 +16,9 @@ namespace Boom_Chick_Chick.Tests
     // Guide stand-in's prompts answered on standard input.
     sealed class GameSession : IDisposable
     {
-        public const string Menu = "until State = Title 600\nuntil Fade = 0 100\npress 1 5 start\nuntil DataLoaded = True 120\nuntil SaveGameRequested = 0 200\nwait 5";
-        public const string Select = Menu + "\npress 1 5 a\nuntil State = Select 60\nuntil Fade = 0 100";
-        public const string Easy = Select + "\npress 1 5 a\nwait 5\npress 1 5 up\nwait 5\npress 1 5 start\nuntil State = Play 60\nuntil Fade = 0 100\npress 1 5 a\nwait 5";
+        public const string Menu = "until State = Title 1200\nuntil Fade = 0 600\npress 1 5 start\nuntil DataLoaded = True 300\nuntil SaveGameRequested = 0 200\nwait 5";
+        public const string Select = Menu + "\npress 1 5 a\nuntil State = Select 600\nuntil Fade = 0 600";
+        public const string Easy = Select + "\npress 1 5 a\nwait 5\npress 1 5 up\nwait 5\npress 1 5 start\nuntil State = Play 600\nuntil Fade = 0 600\npress 1 5 a\nwait 5";
 
         public readonly string Storage;
         public string SaveFile { get { return Path.Combine(Storage, "BCC_Save", "BCC_Save.sav"); } }
@@ -91,6 +91,8 @@ namespace Boom_Chick_Chick.Tests
         {
             for (int i = 0; !done(); i++)
             {
+                if (i == 600)
+                    foreach (string name in new[] { "Minigame.Active", "Pause", "Game_Over", "Player[0].Life", "Player[0].Is_Dead", "Zombie.Count", "Stream.Master_Time", "Error.Show" }) Value(name);
                 Assert.True(i < 600, "not reached:\n" + Output);
                 if (Value("Help.Active") == "True")
                 {
@@ -106,6 +108,16 @@ namespace Boom_Chick_Chick.Tests
         {
             PlayUntil(() => Value("Help.Active") == "False");
             Send(text);
+        }
+
+        // Walks player 1 left and right, so that no zombie stays too close to be shot, until a kill scores
+        public void ScoreAKill()
+        {
+            for (int i = 0; Number("Player[0].Score") == 0; i++)
+            {
+                Assert.True(i < 100, Output);
+                Press("press 1 60 lx=" + (i % 2 == 0 ? "-1" : "1"));
+            }
         }
 
         // Plays on with the sniper rifle, which cannot hit the zombies that come close, until

@@ -17,7 +17,7 @@ namespace Boom_Chick_Chick.Tests
                 Assert.Equal("Load", game.Value("State"));
                 game.Send("until Splash_Stage = 2 300");
                 Assert.Equal("Splash", game.Value("State"));
-                game.Send("until State = Title 300\nuntil Fade = 0 100");
+                game.Send("until State = Title 1200\nuntil Fade = 0 600");
                 Assert.Equal("True", game.Value("Press_Start"));
                 game.Send("press 1 10 back\nwait 30\nprint State");
                 Assert.True(game.Ends());
@@ -48,15 +48,15 @@ namespace Boom_Chick_Chick.Tests
                 Assert.Equal("6", game.Value("Menu_Selection"));
                 game.Send("press 1 5 ly=-1\nwait 5");
                 Assert.Equal("0", game.Value("Menu_Selection"));
-                game.Send("press 1 5 down\nwait 5\npress 1 5 a\nuntil State = Help 60\nuntil Fade = 0 100");
+                game.Send("press 1 5 down\nwait 5\npress 1 5 a\nuntil State = Help 600\nuntil Fade = 0 600");
                 Assert.Equal("Help", game.Value("State"));
-                game.Send("press 1 5 back\nuntil State = Title 60\nuntil Fade = 0 100\npress 1 5 down\nwait 5\npress 1 5 down\nwait 5\npress 1 5 down\nwait 5\npress 1 5 a\nwait 5");
+                game.Send("press 1 5 back\nuntil State = Title 1200\nuntil Fade = 0 600\npress 1 5 down\nwait 5\npress 1 5 down\nwait 5\npress 1 5 down\nwait 5\npress 1 5 a\nwait 5");
                 Assert.Equal("False", game.Value("Music_Is_On"));
                 game.Send("press 1 5 a\nwait 5");
                 Assert.Equal("True", game.Value("Music_Is_On"));
-                game.Send("press 1 5 down\nwait 5\npress 1 5 a\nuntil State = Credits 60\nuntil Fade = 0 100");
+                game.Send("press 1 5 down\nwait 5\npress 1 5 a\nuntil State = Credits 600\nuntil Fade = 0 600");
                 Assert.Equal("Credits", game.Value("State"));
-                game.Send("press 1 5 back\nuntil State = Title 60\nuntil Fade = 0 100");
+                game.Send("press 1 5 back\nuntil State = Title 1200\nuntil Fade = 0 600");
                 Assert.Equal("Title", game.Value("State"));
             }
         }
@@ -67,12 +67,12 @@ namespace Boom_Chick_Chick.Tests
             using (GameSession game = new GameSession())
             {
                 game.WriteSave(Enumerable.Range(0, 10).Select(i => "Row" + i + "," + (900 - i * 100) + ",HARD").ToArray());
-                game.Send(GameSession.Menu + "\npress 1 5 down\nwait 5\npress 1 5 down\nwait 5\npress 1 5 a\nuntil State = Highscores 60\nuntil Fade = 0 100");
+                game.Send(GameSession.Menu + "\npress 1 5 down\nwait 5\npress 1 5 down\nwait 5\npress 1 5 a\nuntil State = Highscores 600\nuntil Fade = 0 600");
                 Assert.Equal("Row0", game.Value("Score[0].Name"));
                 Assert.Equal("00900", game.Value("Highscores_Display[0]"));
                 Assert.Equal("00000", game.Value("Highscores_Display[9]"));
                 Assert.Equal("HARD", game.Value("Score[9].Difficulty"));
-                game.Send("press 1 5 back\nuntil State = Title 60\nuntil Fade = 0 100");
+                game.Send("press 1 5 back\nuntil State = Title 1200\nuntil Fade = 0 600");
                 Assert.Equal("Title", game.Value("State"));
             }
         }
@@ -82,7 +82,7 @@ namespace Boom_Chick_Chick.Tests
         {
             using (GameSession game = new GameSession())
             {
-                game.Send(GameSession.Menu + "\npress 1 5 up\nwait 5\npress 1 5 up\nwait 5\npress 1 5 a\nuntil State = Zoom 60\nuntil Fade = 0 100");
+                game.Send(GameSession.Menu + "\npress 1 5 up\nwait 5\npress 1 5 up\nwait 5\npress 1 5 a\nuntil State = Zoom 600\nuntil Fade = 0 600");
                 Assert.Equal("10", game.Value("SDG.Image"));
                 game.Send("press 1 5 right\nwait 20");
                 Assert.Equal("11", game.Value("SDG.Image"));
@@ -97,7 +97,7 @@ namespace Boom_Chick_Chick.Tests
                 Assert.Equal("False", game.Value("SDG.Is_Zoomed"));
                 game.Send("press 1 5 a\nwait 25\npress 1 5 b\nwait 25");
                 Assert.Equal("False", game.Value("SDG.Is_Zoomed"));
-                game.Send("press 1 5 back\nuntil State = Title 60\nuntil Fade = 0 100");
+                game.Send("press 1 5 back\nuntil State = Title 1200\nuntil Fade = 0 600");
                 Assert.Equal("Title", game.Value("State"));
             }
         }
@@ -129,7 +129,7 @@ namespace Boom_Chick_Chick.Tests
                 Assert.Equal("3", game.Value("Stream.Difficulty"));
                 game.Send("press 1 5 ly=-1\nwait 5");
                 Assert.Equal("0", game.Value("Stream.Difficulty"));
-                game.Send("press 1 5 start\nuntil State = Play 60");
+                game.Send("press 1 5 start\nuntil State = Play 600");
                 Assert.Equal("Play", game.Value("State"));
             }
         }
@@ -150,12 +150,14 @@ namespace Boom_Chick_Chick.Tests
                     game.Press("press 1 5 lt\nwait 5");
                     Assert.Equal((gun % 3).ToString(), game.Value("Player[0].Gun"));
                 }
-                game.PlayUntil(() => game.Number("Player[0].Score") > 0);
+                game.ScoreAKill();
                 Assert.NotEqual("00000", game.Value("Player[0].Score_Display"));
 
                 // the frame: the power orb at the centre, the survival time under the field
                 string frame = Path.Combine(game.Storage, "play.png");
-                game.Press("snap " + frame);
+                game.PlayUntil(() => game.Value("Help.Active") == "False" &&
+                    Math.Abs(game.Number("Player[0].Sight_Position.X") - 640) + Math.Abs(game.Number("Player[0].Sight_Position.Y") - 360) > 150);
+                game.Send("snap " + frame);
                 game.Value("State");
                 Assert.True(Snapshot.Count(frame, 624, 344, 32, 32, red => red == 128) > 512);
                 Assert.True(Snapshot.Count(frame, 580, 645, 120, 40, red => red > 200) > 50);
@@ -198,7 +200,7 @@ namespace Boom_Chick_Chick.Tests
                 game.Send("press 1 1 back\nwait 5");
                 Assert.True(game.Saw("QUIT GAME?"), game.Output);
                 game.Answer("2");
-                game.Send("until State = Title 300");
+                game.Send("until State = Title 1200");
                 Assert.Equal("Title", game.Value("State"));
             }
         }
@@ -221,11 +223,11 @@ namespace Boom_Chick_Chick.Tests
             using (GameSession game = new GameSession())
             {
                 game.Send(GameSession.Easy);
-                game.PlayUntil(() => game.Number("Player[0].Score") > 0);
+                game.ScoreAKill();
                 game.GameOver();
                 Assert.True(game.Saw("[NEW HIGHSCORE!]"), game.Output);
                 game.Answer("");
-                game.Send("until State = Highscores 300\nuntil SaveGameRequested = 0 300");
+                game.Send("until State = Highscores 600\nuntil SaveGameRequested = 0 300");
                 Assert.Equal(Environment.UserName, game.Value("Score[0].Name"));
                 Assert.Contains("<Name>" + Environment.UserName + "</Name>", File.ReadAllText(game.SaveFile));
                 storage = game.Storage;

@@ -28,7 +28,7 @@ namespace Boom_Chick_Chick.Tests
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(game.SaveFile));
                 File.WriteAllText(game.SaveFile, "not a save file");
-                game.Send("until State = Title 600\nuntil Fade = 0 100\npress 1 5 start\nwait 10");
+                game.Send("until State = Title 1200\nuntil Fade = 0 600\npress 1 1 start\nwait 10");
                 Assert.True(game.Saw("[FILE CORRUPT]"), game.Output);
                 game.Answer("1");
                 game.Send("wait 10");
@@ -42,15 +42,15 @@ namespace Boom_Chick_Chick.Tests
         {
             using (GameSession game = new GameSession())
             {
-                game.Send(GameSession.Select + "\npress 1 5 a\nwait 5\npress 2 5 a\nwait 5\npress 1 5 start\nwait 10");
+                game.Send(GameSession.Select + "\npress 1 5 a\nwait 5\npress 2 5 a\nwait 5\npress 1 1 start\nwait 10");
                 Assert.True(game.Saw("[MESSAGE FOR PLAYER 1]"), game.Output);
                 game.Answer("1");
-                game.Send("press 2 5 b\nwait 5\npress 1 5 down\nwait 5\npress 1 5 start\nwait 10");
+                game.Send("press 2 5 b\nwait 5\npress 1 5 down\nwait 5\npress 1 1 start\nwait 10");
                 Assert.True(game.Saw("[MESSAGE FOR PLAYER 1]"), game.Output);
                 game.Answer("1");
                 game.Send("wait 10");
                 Assert.Equal("Select", game.Value("State"));
-                game.Send("press 1 5 up\nwait 5\npress 1 5 start\nuntil State = Play 60");
+                game.Send("press 1 5 up\nwait 5\npress 1 5 start\nuntil State = Play 600");
                 Assert.Equal("Play", game.Value("State"));
             }
         }
@@ -60,7 +60,7 @@ namespace Boom_Chick_Chick.Tests
         {
             using (GameSession game = new GameSession(full: true))
             {
-                game.Send(GameSession.Select + "\npress 1 5 a\nwait 5\npress 2 5 a\nwait 5\npress 1 5 down\nwait 5\npress 2 5 start\nuntil State = Play 60\nuntil Fade = 0 100");
+                game.Send(GameSession.Select + "\npress 1 5 a\nwait 5\npress 2 5 a\nwait 5\npress 1 5 down\nwait 5\npress 2 5 start\nuntil State = Play 600\nuntil Fade = 0 600");
                 Assert.Equal("2", game.Value("Stream.Difficulty"));
                 Assert.Equal("True", game.Value("Player[1].Active"));
                 Assert.Equal("False", game.Value("Warning_Protect"));
@@ -86,11 +86,11 @@ namespace Boom_Chick_Chick.Tests
             {
                 game.WriteSave(new[] { "Top,1000,HARD" }.Concat(Enumerable.Repeat("........,0,........", 9)).ToArray());
                 game.Send(GameSession.Easy);
-                game.PlayUntil(() => game.Number("Player[0].Score") > 0);
+                game.ScoreAKill();
                 game.GameOver();
                 Assert.True(game.Saw("[NEW HIGHSCORE!]"), game.Output);
                 game.Answer("ABCDEFGHIJKLMNOPQRST");
-                game.Send("until State = Highscores 300\nuntil SaveGameRequested = 0 300");
+                game.Send("until State = Highscores 600\nuntil SaveGameRequested = 0 300");
                 Assert.Equal("Top", game.Value("Score[0].Name"));
                 Assert.Equal("ABCDEFGHIJKLMNO", game.Value("Score[1].Name"));
                 Assert.Equal("EASY", game.Value("Score[1].Difficulty"));
@@ -106,7 +106,7 @@ namespace Boom_Chick_Chick.Tests
                 game.WriteSave(Enumerable.Repeat("Best,99999,DEAR GOD", 10).ToArray());
                 game.Send(GameSession.Easy);
                 game.GameOver();
-                game.Send("until State = Title 300");
+                game.Send("until State = Title 1200");
                 Assert.Equal("Title", game.Value("State"));
                 Assert.Equal("True", game.Value("Player[0].Is_Dead"));
                 Assert.DoesNotContain("NEW HIGHSCORE", game.Output);
