@@ -142,6 +142,16 @@ namespace Boom_Chick_Chick.Tests
                 game.Send(GameSession.Easy);
                 Assert.Equal("False", game.Value("Warning_Protect"));
                 game.PlayUntil(() => game.Value("Help.Show_Powerup") == "True" && game.Value("Help.Active") == "False");
+
+                // the frame: the power orb at the centre, the survival time under the field
+                string frame = Path.Combine(game.Storage, "play.png");
+                game.PlayUntil(() => game.Value("Help.Active") == "False" &&
+                    Math.Abs(game.Number("Player[0].Sight_Position.X") - 640) + Math.Abs(game.Number("Player[0].Sight_Position.Y") - 360) > 150);
+                game.Send("snap " + frame);
+                game.Value("State");
+                Assert.True(Snapshot.Count(frame, 624, 344, 32, 32, red => red == 128) > 512);
+                Assert.True(Snapshot.Count(frame, 580, 645, 120, 40, red => red > 200) > 50);
+
                 float x = game.Number("Player[0].Position.X");
                 game.Press("press 1 20 lx=1");
                 Assert.True(game.Number("Player[0].Position.X") > x);
@@ -152,15 +162,6 @@ namespace Boom_Chick_Chick.Tests
                 }
                 game.ScoreAKill();
                 Assert.NotEqual("00000", game.Value("Player[0].Score_Display"));
-
-                // the frame: the power orb at the centre, the survival time under the field
-                string frame = Path.Combine(game.Storage, "play.png");
-                game.PlayUntil(() => game.Value("Help.Active") == "False" &&
-                    Math.Abs(game.Number("Player[0].Sight_Position.X") - 640) + Math.Abs(game.Number("Player[0].Sight_Position.Y") - 360) > 150);
-                game.Send("snap " + frame);
-                game.Value("State");
-                Assert.True(Snapshot.Count(frame, 624, 344, 32, 32, red => red == 128) > 512);
-                Assert.True(Snapshot.Count(frame, 580, 645, 120, 40, red => red > 200) > 50);
             }
         }
 
