@@ -62,8 +62,7 @@ namespace Microsoft.Xna.Framework.GamerServices
             Console.WriteLine("[" + title + "] " + text);
             for (int i = 0; i < options.Count; i++)
                 Console.WriteLine("  " + (i + 1) + ") " + options[i]);
-            Console.Out.Flush();
-            Task<int?> answer = Task.Run(() =>
+            return Ask(() =>
             {
                 string line;
                 int choice;
@@ -72,8 +71,6 @@ namespace Microsoft.Xna.Framework.GamerServices
                         return (int?)(choice - 1);
                 return null;
             });
-            prompt = answer;
-            return answer;
         }
 
         public static int? EndShowMessageBox(IAsyncResult result)
@@ -85,19 +82,25 @@ namespace Microsoft.Xna.Framework.GamerServices
             string defaultText, AsyncCallback callback, object state)
         {
             Console.WriteLine("[" + title + "] " + description + " (" + defaultText + ")");
-            Console.Out.Flush();
-            Task<string> answer = Task.Run(() =>
+            return Ask(() =>
             {
                 string line = Console.ReadLine();
                 return line == "" ? defaultText : line;
             });
-            prompt = answer;
-            return answer;
         }
 
         public static string EndShowKeyboardInput(IAsyncResult result)
         {
             return ((Task<string>)result).Result;
+        }
+
+        // The prompt waits for its answer on a background thread; the Guide is visible meanwhile
+        static Task<T> Ask<T>(Func<T> answer)
+        {
+            Console.Out.Flush();
+            Task<T> task = Task.Run(answer);
+            prompt = task;
+            return task;
         }
 
         public static IAsyncResult BeginShowStorageDeviceSelector(PlayerIndex player, AsyncCallback callback, object state)
