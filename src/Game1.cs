@@ -313,8 +313,8 @@ namespace Boom_Chick_Chick
                         }
                         if (!Game_Over)
                         {
-                            if (Control.Buttons.Back == ButtonState.Released) Back_Pressed = false;
-                            if (Control.Buttons.Back == ButtonState.Pressed && !Back_Pressed)
+                            if (Control.Buttons.Back == ButtonState.Released) Player[Player_Number].Back_Pressed = false;
+                            if (Control.Buttons.Back == ButtonState.Pressed && !Player[Player_Number].Back_Pressed)
                             {
                                 int Arg_Player = Player_Number;
                                 string Arg_Title = "WARNING";
@@ -324,7 +324,7 @@ namespace Boom_Chick_Chick
                                 Arg_Buttons.Add("Return To Title Screen");
                                 Error_Call((PlayerIndex)Arg_Player, Arg_Title, Arg_Description, Arg_Buttons, MessageBoxIcon.Warning);
                                 MySoundBank.PlayCue("click");
-                                Back_Pressed = true;
+                                Player[Player_Number].Back_Pressed = true;
                             }
                         }
                     }

@@ -66,10 +66,11 @@ namespace Boom_Chick_Chick.Tests
         {
             using (GameSession game = new GameSession())
             {
-                game.WriteSave(Enumerable.Range(0, 10).Select(i => "Row" + i + "," + (900 - i * 100) + ",HARD").ToArray());
+                game.WriteSave(new[] { "Row0,123456,HARD" }.Concat(Enumerable.Range(1, 9).Select(i => "Row" + i + "," + (900 - i * 100) + ",HARD")).ToArray());
                 game.Send(GameSession.Menu + "\npress 1 5 down\nwait 5\npress 1 5 down\nwait 5\npress 1 5 a\nuntil State = Highscores 600\nuntil Fade = 0 600");
                 Assert.Equal("Row0", game.Value("Score[0].Name"));
-                Assert.Equal("00900", game.Value("Highscores_Display[0]"));
+                Assert.Equal("123456", game.Value("Highscores_Display[0]"));
+                Assert.Equal("00800", game.Value("Highscores_Display[1]"));
                 Assert.Equal("00000", game.Value("Highscores_Display[9]"));
                 Assert.Equal("HARD", game.Value("Score[9].Difficulty"));
                 game.Send("press 1 5 back\nuntil State = Title 1200\nuntil Fade = 0 600");
@@ -193,10 +194,11 @@ namespace Boom_Chick_Chick.Tests
                 Assert.Equal("False", game.Value("Pause"));
                 game.Press("press 1 5 lb\nwait 5");
                 Assert.Equal("False", game.Value("Music_Is_On"));
-                game.Send("press 1 1 back\nwait 5");
+                // Back still held once the warning is answered, while the other pads are idle
+                game.Send("press 1 90 back\nwait 10");
                 Assert.True(game.Saw("QUIT GAME?"), game.Output);
                 game.Answer("1");
-                game.Send("wait 10");
+                Assert.Equal("False", game.Value("Error.Show"));
                 Assert.Equal("Play", game.Value("State"));
                 game.Send("press 1 1 back\nwait 5");
                 Assert.True(game.Saw("QUIT GAME?"), game.Output);

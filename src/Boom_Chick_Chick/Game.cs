@@ -375,7 +375,7 @@ namespace Boom_Chick_Chick
             string score = Player[p].Score.ToString();
             int len = score.Length;
             Player[p].Score_Display = "00000";
-            Player[p].Score_Display = Player[p].Score_Display.Remove(Player[p].Score_Display.Length - len, len);
+            Player[p].Score_Display = Player[p].Score_Display.Remove(Math.Max(0, Player[p].Score_Display.Length - len));
             Player[p].Score_Display += score;
         }
 

@@ -20,7 +20,7 @@ namespace Boom_Chick_Chick
             {
                 string score = Score[x].Score.ToString();
                 Highscores_Display[x] = "00000";
-                Highscores_Display[x] = Highscores_Display[x].Remove(Highscores_Display[x].Length - score.Length, score.Length);
+                Highscores_Display[x] = Highscores_Display[x].Remove(Math.Max(0, Highscores_Display[x].Length - score.Length));
                 Highscores_Display[x] += score;
 
                 //Names wider than the room left of the scores are shrunk

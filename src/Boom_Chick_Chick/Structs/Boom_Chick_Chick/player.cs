@@ -23,6 +23,7 @@ namespace Boom_Chick_Chick
         public bool Blown_Up;
         public bool A_Pressed;
         public bool B_Pressed;
+        public bool Back_Pressed;
         public bool X_Pressed;
         public bool Y_Pressed;
         public bool LB_Pressed;
