@@ -118,7 +118,7 @@ namespace Boom_Chick_Chick
 
                 // GRENADE ICON
                 spriteBatch.Draw(image_glow, new Vector2(640, Minigame.Y), null,
-                    new Color((byte)255, (byte)255, (byte)255, (byte)128), MathHelper.ToRadians(Rotation + 45),
+                    new Color(255, 255, 255, 128), MathHelper.ToRadians(Rotation + 45),
                     new Vector2(image_glow.Width / 2, image_glow.Height / 2), 2, SpriteEffects.None, 0);
                 spriteBatch.Draw(image_grenade_icon, new Vector2(640, 360), null,
                     new Color((byte)255, (byte)255, (byte)255,
@@ -133,7 +133,7 @@ namespace Boom_Chick_Chick
                     new Vector2(image_minigame_a.Width / 2, image_minigame_a.Height / 2), 1, SpriteEffects.None, 0);
                 if (Minigame.X < 640 - image_minigame_a.Width / 2 || Minigame.X > 640 + image_minigame_a.Width / 2)
                     spriteBatch.Draw(image_minigame_a, new Vector2(640, Minigame.Y), null,
-                        new Color((byte)0, (byte)0, (byte)0, (byte)128), 0,
+                        new Color(0, 0, 0, 128), 0,
                         new Vector2(image_minigame_a.Width / 2, image_minigame_a.Height / 2), 1, SpriteEffects.None, 0);
                 
                 // PLAYER NAME
@@ -581,11 +581,7 @@ namespace Boom_Chick_Chick
                                             DataLoaded = false;
                                             StorageDeviceSelected = false;
                                             Press_Start = true;
-                                            PlayerIndex temp1 = (PlayerIndex)Primary_Pad; string temp2 = "FILE CORRUPT";
-                                            string temp3 = "The SAVE file has become corrupted.  Please use the Dashboard to remove the file named 'Mirror_Save' from the Storage Device.";
-                                            List<string> temp4 = new List<string>();
-                                            temp4.Add("Ok");
-                                            Error_Call(temp1, temp2, temp3, temp4, MessageBoxIcon.Alert);
+                                            Error_Call((PlayerIndex)Primary_Pad, "FILE CORRUPT", "The SAVE file has become corrupted.  Please use the Dashboard to remove the file named 'Mirror_Save' from the Storage Device.", new List<string> { "Ok" }, MessageBoxIcon.Alert);
                                         }
                                     }
 

@@ -69,7 +69,7 @@ namespace Boom_Chick_Chick
         {
             SDG.Image = image_covers.Length / 2;
             SDG.Width = 1152 / image_covers.Length;
-            SDG.Scale = (float)SDG.Width / 1280;
+            SDG.Scale = SDG.Width / 1280;
         }
 
         private void SDG_Nav()
@@ -85,7 +85,7 @@ namespace Boom_Chick_Chick
 
             if (SDG.Move_Duration > 0)
             {
-                SDG.Move_Duration-= (int)Math.Abs(SDG.Move_Speed);
+                SDG.Move_Duration-= Math.Abs(SDG.Move_Speed);
                 SDG.Move_Amount += SDG.Move_Speed;
                 if (SDG.Move_Duration == 0)
                 {
@@ -208,7 +208,7 @@ namespace Boom_Chick_Chick
             int i;
 
             //Draw background
-            spriteBatch.Draw(image_sdg_back, Vector2.Zero, new Color(255, 255, 255, (int)255));
+            spriteBatch.Draw(image_sdg_back, Vector2.Zero, new Color(255, 255, 255, 255));
 
 
             //Draw coin

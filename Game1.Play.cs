@@ -29,12 +29,7 @@ namespace Boom_Chick_Chick
                         {
                             if (Player[Player_Number].Active)
                             {
-                                int Arg_Player = Player_Number;
-                                string Arg_Title = "CONTROLLER " + (Player_Number + 1) + " DISCONNECTED";
-                                string Arg_Description = "Your Xbox 360 Controller has become disconnected!";
-                                List<string> Arg_Buttons = new List<string>();
-                                Arg_Buttons.Add("Ok");
-                                Error_Call((PlayerIndex)Arg_Player, Arg_Title, Arg_Description, Arg_Buttons, MessageBoxIcon.Alert);
+                                Error_Call((PlayerIndex)Player_Number, "CONTROLLER " + (Player_Number + 1) + " DISCONNECTED", "Your Xbox 360 Controller has become disconnected!", new List<string> { "Ok" }, MessageBoxIcon.Alert);
                             }
                         }
                         if (!Pause)
@@ -316,13 +311,7 @@ namespace Boom_Chick_Chick
                             if (Control.Buttons.Back == ButtonState.Released) Player[Player_Number].Back_Pressed = false;
                             if (Control.Buttons.Back == ButtonState.Pressed && !Player[Player_Number].Back_Pressed)
                             {
-                                int Arg_Player = Player_Number;
-                                string Arg_Title = "WARNING";
-                                string Arg_Description = "QUIT GAME?";
-                                List<string> Arg_Buttons = new List<string>();
-                                Arg_Buttons.Add("Keep Playing");
-                                Arg_Buttons.Add("Return To Title Screen");
-                                Error_Call((PlayerIndex)Arg_Player, Arg_Title, Arg_Description, Arg_Buttons, MessageBoxIcon.Warning);
+                                Error_Call((PlayerIndex)Player_Number, "WARNING", "QUIT GAME?", new List<string> { "Keep Playing", "Return To Title Screen" }, MessageBoxIcon.Warning);
                                 MySoundBank.PlayCue("click");
                                 Player[Player_Number].Back_Pressed = true;
                             }

@@ -50,11 +50,11 @@ namespace Boom_Chick_Chick
 														new Vector2(image_mine.Width / 2, image_mine.Height / 2), 1.0f, SpriteEffects.None, 0f);
 					if (Player[a].Protection_Counter > 0)
 						spriteBatch.Draw(image_power_protection, Player[a].Position,
-														null, Color.White, MathHelper.ToRadians((float)Rotation),
+														null, Color.White, MathHelper.ToRadians(Rotation),
 														new Vector2(image_power_protection.Width / 2, image_power_protection.Height / 2), 1.0f, SpriteEffects.None, 0f);
 					if (Player[a].SpeedRun_Counter > 0)
 						spriteBatch.Draw(image_power_speedrun, Player[a].Position,
-														null, Color.White, MathHelper.ToRadians(360 - (float)Rotation),
+														null, Color.White, MathHelper.ToRadians(360 - Rotation),
 														new Vector2(image_power_speedrun.Width / 2, image_power_speedrun.Height / 2), 1.0f, SpriteEffects.None, 0f);
 				}
 			}
@@ -62,7 +62,7 @@ namespace Boom_Chick_Chick
 			Zombie_Draw();
 
 			spriteBatch.Draw(image_grenade_icon_back, Coin.Position,
-												null, Color.White, MathHelper.ToRadians((float)Rotation),
+												null, Color.White, MathHelper.ToRadians(Rotation),
 												new Vector2(image_grenade_icon_back.Width / 2, image_grenade_icon_back.Height / 2), MyMath.Lerp(0.5f, 1.5f), SpriteEffects.None, 0f);
 			spriteBatch.Draw(image_saw, Coin.Position,
 												null, Color.White, MathHelper.ToRadians(Saw.Rotation),
@@ -117,18 +117,18 @@ namespace Boom_Chick_Chick
 						spriteBatch.Draw(image_box, new Rectangle(256 + (a * 256) - 78, 92 + Adjust, (int)MathHelper.Lerp(0, 156, Player[a].Life / 100), 16), Color.Lerp(Color.Red, Color.LightGreen, Player[a].Life / 100.0f));
 
 						if (Player[a].Chainsaw_Active)
-							spriteBatch.DrawString(Font_Large, "CHAINSAW", new Vector2((float)(256 + (a * 256)), (float)(138 + Adjust + MathHelper.Lerp(0, 22, (Player[a].Special_Y + 75.0f) / 185.0f))),
+							spriteBatch.DrawString(Font_Large, "CHAINSAW", new Vector2(256 + (a * 256), 138 + Adjust + MathHelper.Lerp(0, 22, (Player[a].Special_Y + 75.0f) / 185.0f)),
 								Color.White, 0.0f, new Vector2(Font_Large.MeasureString("CHAINSAW").X / 2, 0.0f), 0.4f, SpriteEffects.None, 0);
 						else
 						{
 							if (Player[a].Gun == (int)gun.shotgun)
-								spriteBatch.DrawString(Font_Large, "SHOTGUN", new Vector2((float)(256 + (a * 256)), (float)(138 + Adjust + MathHelper.Lerp(0, 22, (Player[a].Special_Y + 75.0f) / 185.0f))),
+								spriteBatch.DrawString(Font_Large, "SHOTGUN", new Vector2(256 + (a * 256), 138 + Adjust + MathHelper.Lerp(0, 22, (Player[a].Special_Y + 75.0f) / 185.0f)),
 									Color.White, 0.0f, new Vector2(Font_Large.MeasureString("SHOTGUN").X / 2, 0.0f), 0.4f, SpriteEffects.None, 0);
 							else if (Player[a].Gun == (int)gun.machine)
-								spriteBatch.DrawString(Font_Large, "MACHINE GUN", new Vector2((float)(256 + (a * 256)), (float)(138 + Adjust + MathHelper.Lerp(0, 22, (Player[a].Special_Y + 75.0f) / 185.0f))),
+								spriteBatch.DrawString(Font_Large, "MACHINE GUN", new Vector2(256 + (a * 256), 138 + Adjust + MathHelper.Lerp(0, 22, (Player[a].Special_Y + 75.0f) / 185.0f)),
 									Color.White, 0.0f, new Vector2(Font_Large.MeasureString("MACHINE GUN").X / 2, 0.0f), 0.4f, SpriteEffects.None, 0);
 							else
-								spriteBatch.DrawString(Font_Large, "SNIPER RIFLE", new Vector2((float)(256 + (a * 256)), (float)(138 + Adjust + MathHelper.Lerp(0, 22, (Player[a].Special_Y + 75.0f) / 185.0f))),
+								spriteBatch.DrawString(Font_Large, "SNIPER RIFLE", new Vector2(256 + (a * 256), 138 + Adjust + MathHelper.Lerp(0, 22, (Player[a].Special_Y + 75.0f) / 185.0f)),
 									Color.White, 0.0f, new Vector2(Font_Large.MeasureString("SNIPER RIFLE").X / 2, 0.0f), 0.4f, SpriteEffects.None, 0);
 						}
 
@@ -159,28 +159,28 @@ namespace Boom_Chick_Chick
 							spriteBatch.Draw(image_box, new Rectangle(256 + (a * 256) - 78, 110 + Adjust, (int)MathHelper.Lerp(0, 156, Player[a].Health_Counter / Player[a].Health_Counter_Max), 30), Color.Orange);
 					}
 					else
-						spriteBatch.DrawString(Font, "DEAD", new Vector2((float)(256 + (a * 256)), (float)(101 + Adjust)), Color.White, 0.0f, new Vector2(Font.MeasureString("DEAD").X / 2, Font.MeasureString("0").Y / 2), 0.75f, SpriteEffects.None, 0);
+						spriteBatch.DrawString(Font, "DEAD", new Vector2(256 + (a * 256), 101 + Adjust), Color.White, 0.0f, new Vector2(Font.MeasureString("DEAD").X / 2, Font.MeasureString("0").Y / 2), 0.75f, SpriteEffects.None, 0);
 				}
 				else
 				{
 					if (!Guide.IsTrialMode)
-						spriteBatch.DrawString(Font, "START", new Vector2((float)(256 + (a * 256)), (float)(101 + Adjust)), Color.White, 0.0f, new Vector2(Font.MeasureString("START").X / 2, Font.MeasureString("0").Y / 2), 0.75f, SpriteEffects.None, 0);
+						spriteBatch.DrawString(Font, "START", new Vector2(256 + (a * 256), 101 + Adjust), Color.White, 0.0f, new Vector2(Font.MeasureString("START").X / 2, Font.MeasureString("0").Y / 2), 0.75f, SpriteEffects.None, 0);
 					else
-						spriteBatch.DrawString(Font, "TRIAL MODE", new Vector2((float)(256 + (a * 256)), (float)(101 + Adjust)), Color.White, 0.0f, new Vector2(Font.MeasureString("TRIAL MODE").X / 2, Font.MeasureString("0").Y / 2), 0.75f, SpriteEffects.None, 0);
+						spriteBatch.DrawString(Font, "TRIAL MODE", new Vector2(256 + (a * 256), 101 + Adjust), Color.White, 0.0f, new Vector2(Font.MeasureString("TRIAL MODE").X / 2, Font.MeasureString("0").Y / 2), 0.75f, SpriteEffects.None, 0);
 				}
 
-				spriteBatch.Draw(image_specials, new Vector2((float)(256 + (a * 256)), Player[a].Special_Y), null, Color.White, 0, new Vector2(image_specials.Width / 2, 0), 1.0f, SpriteEffects.None, 0);
+				spriteBatch.Draw(image_specials, new Vector2(256 + (a * 256), Player[a].Special_Y), null, Color.White, 0, new Vector2(image_specials.Width / 2, 0), 1.0f, SpriteEffects.None, 0);
 
 				if (Player[a].Powerups == Player[a].Powerups_Max && !Player[a].Is_Dead)
 				{
 					if (Coin.Position.X < 128 + 150 || Coin.Position.X > (128 + 1024) - 150 ||
 						Coin.Position.Y < 72 + 150 || Coin.Position.Y > (72 + 576) - 150)
-						spriteBatch.Draw(image_glow, new Vector2((float)(256 + (a * 256) - 60), Player[a].Special_Y + 37), null, Color.White, MathHelper.ToRadians(Rotation), new Vector2(image_glow.Width / 2, image_glow.Height / 2), 0.75f, SpriteEffects.None, 0);
+						spriteBatch.Draw(image_glow, new Vector2(256 + (a * 256) - 60, Player[a].Special_Y + 37), null, Color.White, MathHelper.ToRadians(Rotation), new Vector2(image_glow.Width / 2, image_glow.Height / 2), 0.75f, SpriteEffects.None, 0);
 					else if (Player[a].Life <= 50)
-						spriteBatch.Draw(image_glow, new Vector2((float)(256 + (a * 256) + 60), Player[a].Special_Y + 37), null, Color.White, MathHelper.ToRadians(Rotation), new Vector2(image_glow.Width / 2, image_glow.Height / 2), 0.75f, SpriteEffects.None, 0);
+						spriteBatch.Draw(image_glow, new Vector2(256 + (a * 256) + 60, Player[a].Special_Y + 37), null, Color.White, MathHelper.ToRadians(Rotation), new Vector2(image_glow.Width / 2, image_glow.Height / 2), 0.75f, SpriteEffects.None, 0);
 				}
 
-				spriteBatch.Draw(image_specials2, new Vector2((float)(256 + (a * 256)), Player[a].Special_Y), null, Color.White, 0, new Vector2(image_specials2.Width / 2, 0), 1.0f, SpriteEffects.None, 0);
+				spriteBatch.Draw(image_specials2, new Vector2(256 + (a * 256), Player[a].Special_Y), null, Color.White, 0, new Vector2(image_specials2.Width / 2, 0), 1.0f, SpriteEffects.None, 0);
 			}
 
 			#endregion
@@ -205,16 +205,16 @@ namespace Boom_Chick_Chick
 				if (Help.Active)
 				{
 					spriteBatch.Draw(image_sdg_bar, new Vector2(640,
-						MathHelper.Lerp((float)Help.Y, -image_sdg_bar.Height / 2, (float)Help.Counter / Help.Counter_Max)),
+						MathHelper.Lerp(Help.Y, -image_sdg_bar.Height / 2, Help.Counter / Help.Counter_Max)),
 						null, Color.White, 0.0f, new Vector2(image_sdg_bar.Width / 2, image_sdg_bar.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
 					spriteBatch.DrawString(Font, Help.Texta, new Vector2(640,
-						MathHelper.Lerp((float)Help.Y, -image_sdg_bar.Height / 2, (float)Help.Counter / Help.Counter_Max)), Color.White, 0.0f, new Vector2(Font.MeasureString(Help.Texta).X / 2, Font.MeasureString("0").Y / 2), 1.0f, SpriteEffects.None, 0.0f);
+						MathHelper.Lerp(Help.Y, -image_sdg_bar.Height / 2, Help.Counter / Help.Counter_Max)), Color.White, 0.0f, new Vector2(Font.MeasureString(Help.Texta).X / 2, Font.MeasureString("0").Y / 2), 1.0f, SpriteEffects.None, 0.0f);
 
 					spriteBatch.Draw(image_sdg_bar, new Vector2(640,
-						MathHelper.Lerp(Help.Y + image_sdg_bar.Height, 720 + image_sdg_bar.Height / 2, (float)Help.Counter / Help.Counter_Max)), null, Color.White, 0.0f,
+						MathHelper.Lerp(Help.Y + image_sdg_bar.Height, 720 + image_sdg_bar.Height / 2, Help.Counter / Help.Counter_Max)), null, Color.White, 0.0f,
 						new Vector2(image_sdg_bar.Width / 2, image_sdg_bar.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
 					spriteBatch.DrawString(Font, Help.Textb, new Vector2(640,
-						MathHelper.Lerp(Help.Y + image_sdg_bar.Height, 720 + image_sdg_bar.Height / 2, (float)Help.Counter / Help.Counter_Max)), Color.White, 0.0f, new Vector2(Font.MeasureString(Help.Textb).X / 2, Font.MeasureString("0").Y / 2), 1.0f, SpriteEffects.None, 0.0f);
+						MathHelper.Lerp(Help.Y + image_sdg_bar.Height, 720 + image_sdg_bar.Height / 2, Help.Counter / Help.Counter_Max)), Color.White, 0.0f, new Vector2(Font.MeasureString(Help.Textb).X / 2, Font.MeasureString("0").Y / 2), 1.0f, SpriteEffects.None, 0.0f);
 
 					if (Help.Counter == 0)
 						spriteBatch.Draw(image_control_b, new Vector2(1152 - image_control_b.Width,

@@ -17,7 +17,6 @@ namespace Boom_Chick_Chick
         private void Player_Shoot(int p)
         {
             bool shot;
-            int Damage;
             Vector2 Angle;
             float Angle_Degrees;
             int b, c, w, x, y;
@@ -31,15 +30,14 @@ namespace Boom_Chick_Chick
                     {
                         if (Player[p].RapidFire_Counter > 0f) Player[p].Reload = Gun_Stats.Reload[Player[p].Gun] / 2;
                         else Player[p].Reload = Gun_Stats.Reload[Player[p].Gun];
-                        Damage = Gun_Stats.Damage[Player[p].Gun];
-                        Zombie[Player[p].Target[b]].Life -= Damage;
+                        Zombie[Player[p].Target[b]].Life -= Gun_Stats.Damage[Player[p].Gun];
                         Zombie_Splatter_Init(Player[p].Sight_Position, Player[p].Target[b]);
                         if (Zombie[Player[p].Target[b]].Life <= 0f)
                         {
                             Update_Score_Display(p, 1);
                             Zombie_Init_Death(Player[p].Target[b], Player[p].Position);
                         }
-                        Flash_Create(Player[p].Position + MyMath.GetVector(Player[p].Rotation + MathHelper.ToRadians(Gun_Stats.Boom_Adjust[Player[p].Gun])) * ((float)image_gun[Player[p].Gun].Height / 1.5f));
+                        Flash_Create(Player[p].Position + MyMath.GetVector(Player[p].Rotation + MathHelper.ToRadians(Gun_Stats.Boom_Adjust[Player[p].Gun])) * (image_gun[Player[p].Gun].Height / 1.5f));
                         Player_Recoil(p);
 
                         Angle = MyMath.PointTo(Player[p].Position, Zombie[Player[p].Target[b]].Position);

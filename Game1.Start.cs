@@ -412,13 +412,7 @@ namespace Boom_Chick_Chick
                             }
                             else
                             {
-                                PlayerIndex couchPlayerIndex = (PlayerIndex)Primary_Pad;
-                                string title = "MESSAGE FOR PLAYER " + (Primary_Pad + 1);
-                                string message =
-                                    "A signed in gamer profile is required to unlock the full game.  A LIVE profile is also required.  There are no profiles currently signed in, or the profile is not signed in to LIVE.";
-                                List<string> messageBoxOptions = new List<string>();
-                                messageBoxOptions.Add("Ok");
-                                Error_Call(couchPlayerIndex, title, message, messageBoxOptions, MessageBoxIcon.Alert);
+                                Error_Call((PlayerIndex)Primary_Pad, "MESSAGE FOR PLAYER " + (Primary_Pad + 1), "A signed in gamer profile is required to unlock the full game.  A LIVE profile is also required.  There are no profiles currently signed in, or the profile is not signed in to LIVE.", new List<string> { "Ok" }, MessageBoxIcon.Alert);
                             }
                         }
                         MySoundBank.PlayCue("click");

@@ -61,7 +61,7 @@ namespace Boom_Chick_Chick
                     Splatter[Splatter.Count - 1].Scale = 1f;
                     Splatter[Splatter.Count - 1].Rotation = Zombie[i].Rotation;
                     Splatter[Splatter.Count - 1].Image = Zombie[i].Image;
-                    Splatter[Splatter.Count - 1].Colour = new Color((byte)0, (byte)0, (byte)0, (byte)128);
+                    Splatter[Splatter.Count - 1].Colour = new Color(0, 0, 0, 128);
                 }
             }
         }
@@ -96,7 +96,7 @@ namespace Boom_Chick_Chick
                 else
                     Hit[n].Counter--;
 
-                if((int)Hit[n].Counter == 0)
+                if(Hit[n].Counter == 0)
                 {
                     if (Hit[n].Stage == 0) 
                     {
@@ -145,7 +145,7 @@ namespace Boom_Chick_Chick
                     else if (Hit[n].Stage == 1) 
                         spriteBatch.Draw(image_scratch, Hit[n].Position, null, Color.White, Hit[n].Rotation, new Vector2(image_scratch.Width / 2, image_scratch.Height / 2), 1f, SpriteEffects.None, 0);
                     else
-                        spriteBatch.Draw(image_scratch, Hit[n].Position, null, new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Lerp(0, 255, (float)Hit[n].Counter / (float)Hit[n].Counter_Max)), Hit[n].Rotation, new Vector2(image_scratch.Width / 2, image_scratch.Height / 2), 1f, SpriteEffects.None, 0);
+                        spriteBatch.Draw(image_scratch, Hit[n].Position, null, new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Lerp(0, 255, (float)Hit[n].Counter / Hit[n].Counter_Max)), Hit[n].Rotation, new Vector2(image_scratch.Width / 2, image_scratch.Height / 2), 1f, SpriteEffects.None, 0);
                 }
                 else
                 {
@@ -161,8 +161,8 @@ namespace Boom_Chick_Chick
                     }
                     else
                     {
-                        spriteBatch.Draw(image_bite, Hit[n].Position, null, new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Lerp(0, 255, (float)Hit[n].Counter / (float)Hit[n].Counter_Max)), Hit[n].Rotation, new Vector2(image_bite.Width / 2, image_bite.Height / 2 - 5), 1f, SpriteEffects.FlipVertically, 0);
-                        spriteBatch.Draw(image_bite, Hit[n].Position, null, new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Lerp(0, 255, (float)Hit[n].Counter / (float)Hit[n].Counter_Max)), Hit[n].Rotation, new Vector2(image_bite.Width / 2, image_bite.Height / 2 + 5), 1f, SpriteEffects.None, 0);
+                        spriteBatch.Draw(image_bite, Hit[n].Position, null, new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Lerp(0, 255, (float)Hit[n].Counter / Hit[n].Counter_Max)), Hit[n].Rotation, new Vector2(image_bite.Width / 2, image_bite.Height / 2 - 5), 1f, SpriteEffects.FlipVertically, 0);
+                        spriteBatch.Draw(image_bite, Hit[n].Position, null, new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Lerp(0, 255, (float)Hit[n].Counter / Hit[n].Counter_Max)), Hit[n].Rotation, new Vector2(image_bite.Width / 2, image_bite.Height / 2 + 5), 1f, SpriteEffects.None, 0);
                     }
                 }
             }
@@ -205,7 +205,7 @@ namespace Boom_Chick_Chick
                     bits = new Color[count];
                     image_floor_blood.GetData<Color>(0, new Rectangle((int)(Zombie[Zombie.Count - 1].Position.X - Zombie[Zombie.Count - 1].Image.Width / 2), (int)(Zombie[Zombie.Count - 1].Position.Y - Zombie[Zombie.Count - 1].Image.Height / 2), Zombie[Zombie.Count - 1].Image.Width, Zombie[Zombie.Count - 1].Image.Height), bits, 0, bits.Length);
                     for (int m = 0; m < bits.Length; m++)
-                        bits[m].A = (byte)255;
+                        bits[m].A = 255;
 
                     Zombie[Zombie.Count - 1].Dirt.SetData<Color>(bits);
                 }
