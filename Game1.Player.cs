@@ -42,7 +42,7 @@ namespace Boom_Chick_Chick
 
                         Angle = MyMath.PointTo(Player[p].Position, Zombie[Player[p].Target[b]].Position);
                         Angle_Degrees = MathHelper.ToDegrees(MyMath.GetAngle(Angle));
-                        if (Player[p].Gun == 0)
+                        if (Player[p].Gun == (int)gun.shotgun)
                         {
                             for (c = 0; c < 3; c++) Blood_Create(Zombie[Player[p].Target[b]].Position, MyMath.GetVector(MathHelper.ToRadians(MyMath.GetRandomInteger((int)(Angle_Degrees - 45), (int)Angle_Degrees))), ((float)MyMath.GetRandomDouble()) * Blood_Max_Speed + 1f, new Color(Zombie[Player[p].Target[b]].Colour.R, Zombie[Player[p].Target[b]].Colour.G, Zombie[Player[p].Target[b]].Colour.B, (byte)128));
                             Blood_Create(Zombie[Player[p].Target[b]].Position, MyMath.GetVector(MathHelper.ToRadians(Angle_Degrees)), ((float)MyMath.GetRandomDouble()) * Blood_Max_Speed + 1f, new Color(Zombie[Player[p].Target[b]].Colour.R, Zombie[Player[p].Target[b]].Colour.G, Zombie[Player[p].Target[b]].Colour.B, (byte)128));
@@ -53,7 +53,7 @@ namespace Boom_Chick_Chick
                                 shot = true;
                             }
                         }
-                        else if (Player[p].Gun == 1)
+                        else if (Player[p].Gun == (int)gun.machine)
                         {
                             Blood_Create(Zombie[Player[p].Target[b]].Position, MyMath.GetVector(MathHelper.ToRadians(MyMath.GetRandomInteger((int)(Angle_Degrees - 15), (int)(Angle_Degrees + 15)))), ((float)MyMath.GetRandomDouble()) * Blood_Max_Speed + 1f, new Color(Zombie[Player[p].Target[b]].Colour.R, Zombie[Player[p].Target[b]].Colour.G, Zombie[Player[p].Target[b]].Colour.B, (byte)128));
                             if (shot == false)

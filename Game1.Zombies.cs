@@ -417,7 +417,7 @@ namespace Boom_Chick_Chick
                             {
                                 float u2;
 
-                                if(Player[m].Gun == 0 || Player[m].Chainsaw_Active)
+                                if(Player[m].Gun == (int)gun.shotgun || Player[m].Chainsaw_Active)
                                     u2 = Vector2.Distance(Zombie[n].Position, Player[m].Position);
                                 else
                                     u2 = Math.Abs(Vector2.Distance(Zombie[n].Position, Player[m].Position) - Gun_Stats.Range[Player[m].Gun]);

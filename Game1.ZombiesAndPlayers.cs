@@ -288,8 +288,8 @@ namespace Boom_Chick_Chick
                 {
                     Player[p].Sight_Position = Player[p].Position + (MyMath.GetVector(Player[p].Rotation + MathHelper.ToRadians(90)) * image_gun[Player[p].Gun].Width / 2) +
                                                                      (MyMath.GetVector(Player[p].Rotation)* Gun_Stats.Range[Player[p].Gun]);
-                    if (Player[p].Gun == 0) { Player[p].Sight_Scale = 1; }
-                    else if (Player[p].Gun == 1) { Player[p].Sight_Scale = .75f; }
+                    if (Player[p].Gun == (int)gun.shotgun) { Player[p].Sight_Scale = 1; }
+                    else if (Player[p].Gun == (int)gun.machine) { Player[p].Sight_Scale = .75f; }
                     else { Player[p].Sight_Scale = .5f; }
                 }
                 else
