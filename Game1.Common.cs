@@ -310,13 +310,13 @@ namespace Boom_Chick_Chick
         // TIMER
         private void Draw_Time()
         {
-            int hr = (int)(Stream.Master_Time / 60 / 60);
-            int min = (int)((Stream.Master_Time / 60 / 60 - hr) * 60);
+            int minutes = (int)(Stream.Master_Time / 60 / 60);
+            int seconds = (int)((Stream.Master_Time / 60 / 60 - minutes) * 60);
             string time = "";
-            if (hr < 10) time += "0";
-            time += hr.ToString() + " ";
-            if (min < 10) time += "0";
-            time += min.ToString();
+            if (minutes < 10) time += "0";
+            time += minutes.ToString() + " ";
+            if (seconds < 10) time += "0";
+            time += seconds.ToString();
 
             if (!Game_Over)
             {

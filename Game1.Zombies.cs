@@ -415,12 +415,12 @@ namespace Boom_Chick_Chick
                         {
                             if (Player[m].Active && !Player[m].Is_Dead)
                             {
-                                float u2;
+                                float distance;
 
                                 if(Player[m].Gun == (int)gun.shotgun || Player[m].Chainsaw_Active)
-                                    u2 = Vector2.Distance(Zombie[n].Position, Player[m].Position);
+                                    distance = Vector2.Distance(Zombie[n].Position, Player[m].Position);
                                 else
-                                    u2 = Math.Abs(Vector2.Distance(Zombie[n].Position, Player[m].Position) - Gun_Stats.Range[Player[m].Gun]);
+                                    distance = Math.Abs(Vector2.Distance(Zombie[n].Position, Player[m].Position) - Gun_Stats.Range[Player[m].Gun]);
 
                                 //is zombie closest to player?
                                 if (!Player[m].Chainsaw_Active)
@@ -440,9 +440,9 @@ namespace Boom_Chick_Chick
                                     }
                                 }
 
-                                if (u2 < Player[m].Closest_Zombie)
+                                if (distance < Player[m].Closest_Zombie)
                                 {
-                                    Player[m].Closest_Zombie = u2;
+                                    Player[m].Closest_Zombie = distance;
                                     Player[m].Follow = Zombie[n].Position;
                                 }
 
