@@ -11,7 +11,7 @@ namespace Boom_Chick_Chick
 {
     class zombie_stats
     {
-        public new Color[] Colour = new Color[14] 
+        public Color[] Colour = new Color[14] 
         { 
             new Color(53, 62, 0), 
             new Color(128, 0, 0), 
