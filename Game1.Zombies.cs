@@ -297,8 +297,8 @@ namespace Boom_Chick_Chick
                             int x = MyMath.GetRandomInteger((int)(Zombie[n].Dirt.Width / 2 - i), (int)(Zombie[n].Dirt.Width / 2 + i));
                             int y = MyMath.GetRandomInteger((int)(Zombie[n].Dirt.Height / 2 - i), (int)(Zombie[n].Dirt.Height / 2 + i));
 
-                            x = (int)MathHelper.Clamp(x, 0, Zombie[n].Dirt.Width - image_wound2.Width);
-                            y = (int)MathHelper.Clamp(y, 0, Zombie[n].Dirt.Height - image_wound2.Height);
+                            x = MathHelper.Clamp(x, 0, Zombie[n].Dirt.Width - image_wound2.Width);
+                            y = MathHelper.Clamp(y, 0, Zombie[n].Dirt.Height - image_wound2.Height);
 
                             for (float m = 0; m < 10; m++)
                                 Zombie[n].Dirt.SetData<Color>(0, new Rectangle(x, y, image_wound2.Width, image_wound2.Height), woundColors2, 0, woundColors2.Length);
