@@ -475,7 +475,7 @@ namespace Boom_Chick_Chick
                     try
                     {
                         Error.Result = Guide.BeginShowMessageBox(Error.Player, Error.Title, Error.Text,
-                            Error.Buttons, 0, MessageBoxIcon.Alert, null, null);
+                            Error.Buttons, 0, Error.Alert, null, null);
                         Error.Requested = false;
                     }
                     catch
@@ -611,7 +611,7 @@ namespace Boom_Chick_Chick
                             try // Signing out causes containers to go stale.
                             {
                                 // OpenContainer the second time.
-                                StorageContainer container = storagedevice.OpenContainer(File_Name);
+                                container = storagedevice.OpenContainer(File_Name);
                                 string filepath = Path.Combine(container.Path, File_Name + ".sav");
                                 filestream = File.Open(filepath, FileMode.Create);
                                 XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
@@ -623,6 +623,8 @@ namespace Boom_Chick_Chick
                             catch
                             {
                                 // Signing out causes containers to go stale.
+                                if (filestream != null) filestream.Close();
+                                if (container != null) container.Dispose();
                             }
                         }
                     }

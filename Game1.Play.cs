@@ -372,7 +372,7 @@ namespace Boom_Chick_Chick
 
                             //ROTATE POWER ORB
                             if (!Coin.Is_Being_Carried && !Coin.Is_Centering) Coin.Rotation ++;
-                            if(Rotation==360f) Coin.Rotation=0f;
+                            if(Coin.Rotation==360f) Coin.Rotation=0f;
 
                             //ROBOT VOICE SAYS - PROTECT THE POWER ORB
                             if (Coin.Is_Being_Carried)

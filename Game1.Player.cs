@@ -248,7 +248,7 @@ namespace Boom_Chick_Chick
             Powerup.Add(new powerup());
             int c = Powerup.Count - 1;
 
-            int Chance =  MyMath.GetRandomInteger(1, (int)MathHelper.Lerp(15f, 1f, Zombie.Count / 100));
+            int Chance =  MyMath.GetRandomInteger(1, (int)MathHelper.Lerp(15f, 1f, Zombie.Count / 100f));
             if (Chance == 1)
             {
                 Chance = MyMath.GetRandomInteger(0, 4);
@@ -313,7 +313,7 @@ namespace Boom_Chick_Chick
                             }
                         }
                         Fadeout_Create(Powerup[c].End_Position, Powerup[c].Image, Rotation);
-                        Powerup.RemoveAt(c);
+                        Powerup.RemoveAt(c--);
                         if (Powerup.Count < Number_Alive * 3) Powerup_Create();
                         MySoundBank.PlayCue("pickup");
                         break;

@@ -429,7 +429,7 @@ namespace Boom_Chick_Chick
             }
 
             Pulse += 0.1f;
-            if (Pulse >= 360.0f) Pulse -= 360.0f;
+            if (Pulse >= MathHelper.TwoPi) Pulse -= MathHelper.TwoPi;
 
             if (Title_Counter < 45) Title_Counter++;
             if (Title_Counter == 1) MySoundBank.PlayCue("shot_gun");

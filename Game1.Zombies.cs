@@ -520,7 +520,7 @@ namespace Boom_Chick_Chick
 
                                 Zombie_Init_Death(n, Player[m].Mine_Position);
 
-                                Vector2 v = MyMath.PointTo(Coin.Position, Zombie[n].Position);
+                                Vector2 v = MyMath.PointTo(Player[m].Mine_Position, Zombie[n].Position);
                                 float d = MathHelper.ToDegrees(MyMath.GetAngle(v));
 
                                 for (int p = 0; p < 12; p++)

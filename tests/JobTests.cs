@@ -17,8 +17,10 @@ namespace Boom_Chick_Chick.Tests
                 Assert.Equal("Load", game.Value("State"));
                 game.Send("until Splash_Stage = 2 300");
                 Assert.Equal("Splash", game.Value("State"));
-                game.Send("until State = Title 1200\nuntil Fade = 0 600");
+                game.Send("until State = Title 1200\nuntil Fade = 0 600\nwait 70");
                 Assert.Equal("True", game.Value("Press_Start"));
+                // the pulse of PRESS START is an angle in radians, wrapped at a full turn
+                Assert.True(game.Number("Pulse") < 2 * Math.PI);
                 game.Send("press 1 10 back\nwait 30\nprint State");
                 Assert.True(game.Ends());
                 Assert.False(game.Saw("State="));
@@ -163,6 +165,10 @@ namespace Boom_Chick_Chick.Tests
                 }
                 game.ScoreAKill();
                 Assert.NotEqual("00000", game.Value("Player[0].Score_Display"));
+
+                // the power orb turns a degree a frame and wraps at a full turn
+                game.PlayUntil(() => game.Number("Stream.Master_Time") > 480);
+                Assert.True(game.Number("Coin.Rotation") < 360, game.Value("Coin.Rotation"));
             }
         }
 
